@@ -31,3 +31,38 @@ public abstract class Game : IDisposable
 
     protected static string Scene { get { return EngineHost.ActiveScene; } }
 }
+
+public abstract class Match : Game
+{
+    /// <summary>Both players on the keyboard with the given fighters, in a playing scene.</summary>
+    protected static void Start(string scene, string p1 = "Ninja", string p2 = "Swordswoman")
+    {
+        PlayerPrefs.SetString("player 1 controls", "Keyboard");
+        PlayerPrefs.SetString("player 2 controls", "Keyboard");
+        PlayerPrefs.SetString("player 1 character", p1);
+        PlayerPrefs.SetString("player 2 character", p2);
+        Load(scene);
+        Seconds(0.5f);
+    }
+
+    protected static GameObject Player(int number)
+    {
+        foreach (GameObject p in GameObject.FindGameObjectsWithTag("Player"))
+            if ((p.GetComponent<P1KeyBoardControls>().enabled || p.GetComponent<PlayerControls>().enabled) == (number == 1)) return p;
+        return null;
+    }
+
+    protected static void Hold(KeyCode key, float seconds)
+    {
+        EngineHost.Press(key);
+        Seconds(seconds);
+        EngineHost.Release(key);
+        EngineHost.Step();
+    }
+
+    protected static void Put(GameObject go, float x, float y)
+    {
+        go.transform.position = new Vector3(x, y, 0);
+        go.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+    }
+}

@@ -56,4 +56,28 @@ public class MenuFlowTests : Game
         Tap(KeyCode.Return);
         Assert.Equal("MainMenu", Scene);
     }
+
+    [Fact]
+    public void TwoKeyboardPlayersGoFromTheSplashToTheNexus()
+    {
+        Load(Scenes.Splash);
+        Seconds(9.2f);
+        Assert.True(MenuButton.Click("Play"));
+        Seconds(0.2f);
+        Assert.Equal(Scenes.ControlSelect, Scene);
+        Tap(KeyCode.Q);
+        Tap(KeyCode.RightControl);
+        Tap(KeyCode.Return);
+        Assert.Equal(Scenes.CharSelect, Scene);
+        EngineHost.Step();
+        Tap(KeyCode.Q);
+        Tap(KeyCode.RightControl);
+        Tap(KeyCode.Return);
+        Seconds(4f);
+        Assert.Equal(Scenes.Nexus, Scene);
+        GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+        Assert.Equal(new[] { "Ninja(Clone)", "Swordswoman(Clone)" }, System.Array.ConvertAll(players, p => p.name));
+        Assert.True(players[0].GetComponent<P1KeyBoardControls>().enabled);
+        Assert.True(players[1].GetComponent<P2KeyBoardControls>().enabled);
+    }
 }

@@ -284,6 +284,13 @@ namespace UnityEngine
             if (wasActive != nowActive) EngineHost.ActiveChanged(gameObject, nowActive);
         }
 
+        public void SetSiblingIndex(int index)
+        {
+            if (parentTransform == null) return;
+            parentTransform.children.Remove(this);
+            parentTransform.children.Insert(Math.Min(index, parentTransform.children.Count), this);
+        }
+
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public Transform Find(string childName)
