@@ -74,12 +74,19 @@ public static partial class Scenes
         Button("Quit No", ui.quitConfirm.transform, () => { ui.ToggleQuit(); ui.ToggleMenu(); });
         canvas.AddComponent<KeySelect>().firstButton = play;
 
+        SoundManager sound = MenuMusic();
+        sound.bgmSlider = Obj("BGM Slider", ui.options.transform).AddComponent<Slider>();
+        sound.sfxSlider = Obj("SFX Slider", ui.options.transform).AddComponent<Slider>();
+    }
+
+    /// <summary>The menus' music and effects; only "MainMenu" gives it sliders.</summary>
+    static SoundManager MenuMusic()
+    {
         SoundManager sound = Obj("Sound Manager").AddComponent<SoundManager>();
         sound.bgm = Source("BGM", sound.transform);
         sound.sfx = Source("SFX", sound.transform);
-        sound.bgmSlider = Obj("BGM Slider", ui.options.transform).AddComponent<Slider>();
-        sound.sfxSlider = Obj("SFX Slider", ui.options.transform).AddComponent<Slider>();
         Set(sound, "audios", Clips("Menu Sound", 2));
+        return sound;
     }
 
     static void BuildCharSelection()

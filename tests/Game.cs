@@ -29,6 +29,14 @@ public abstract class Game : IDisposable
         EngineHost.Step();
     }
 
+    /// <summary>Steps frames until the condition holds (or the limit passes); the seconds it took.</summary>
+    protected static float Until(Func<bool> condition, float limit)
+    {
+        int frames = 0;
+        while (!condition() && frames * EngineHost.FrameSeconds < limit) { EngineHost.Step(); frames++; }
+        return frames * EngineHost.FrameSeconds;
+    }
+
     protected static string Scene { get { return EngineHost.ActiveScene; } }
 }
 
