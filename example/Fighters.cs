@@ -219,6 +219,12 @@ public static partial class Scenes
         shield.sphereOrigin = Obj("Sphere Origin", f.transform, 0.8f, 1).transform;
         shield.turretSphere = Prefab("Turret Sphere");
         shield.turretSphere.AddComponent<SpriteRenderer>();
+        TurretSphereController turret = shield.turretSphere.AddComponent<TurretSphereController>();
+        Set(turret, "fireRate", 1f);
+        Set(turret, "lifetime", 6f);
+        turret.bullet = Hitbox("Turret Shot", 0.4f, 0.4f);
+        turret.bullet.AddComponent<turretBulletController>();
+        turret.bulletSpawn = Obj("Shot Spawn", shield.turretSphere.transform).transform;
         shield.shieldBlastOrigin = Obj("Shield Blast Origin", f.transform, 1.5f, 0).transform;
         shield.shieldBlast = Hitbox("Shield Blast", 3, 2);
         shield.shieldBlast.AddComponent<shieldBlast>();
