@@ -7,6 +7,8 @@ public static partial class Scenes
 {
     public const int PlayerLayer = 8;
     public const int BossLayer = 9;
+    /// <summary>The fighters' hitboxes and projectiles: the layer matrix keeps them off the players.</summary>
+    public const int PlayerAttackLayer = 10;
     /// <summary>The key a fighter's GrabThrowScript listens to.</summary>
     public const KeyCode GrabKey = KeyCode.G;
 
@@ -71,6 +73,15 @@ public static partial class Scenes
         movement.fx_AnimObject = Obj("Run FX", f.transform);
         movement.fx_AnimObject.AddComponent<Animator>();
         movement.jumpFX = JumpDust();
+        return f;
+    }
+
+    /// <summary>
+    /// The control scripts come after the attack script: the attack scripts write the consumed
+    /// input flags back in their Update, which must run before the controls set new ones.
+    /// </summary>
+    static GameObject Controls(GameObject f)
+    {
         f.AddComponent<PlayerControls>().enabled = false;
         f.AddComponent<Player2Controls>().enabled = false;
         f.AddComponent<P1KeyBoardControls>().enabled = false;
@@ -99,11 +110,20 @@ public static partial class Scenes
         return box;
     }
 
+    /// <summary>A fighter's hitbox, on the layer that does not meet the players.</summary>
+    static GameObject Attack(string name, float width, float height)
+    {
+        GameObject box = Hitbox(name, width, height);
+        box.layer = PlayerAttackLayer;
+        return box;
+    }
+
     // ---- Ninja ----
 
     static GameObject Projectile(string name)
     {
         GameObject p = WithAudio(Prefab(name));
+        p.layer = PlayerAttackLayer;
         p.AddComponent<SpriteRenderer>();
         p.AddComponent<Animator>();
         Trigger<CircleCollider2D>(p).radius = 0.25f;
@@ -127,7 +147,7 @@ public static partial class Scenes
         bomb.AddComponent<SpriteRenderer>();
         bomb.AddComponent<CircleCollider2D>().radius = 0.25f;
         bomb.AddComponent<Rigidbody2D>();
-        GameObject explosion = Hitbox("Explosion", 3, 3);
+        GameObject explosion = Attack("Explosion", 3, 3);
         explosion.AddComponent<ExplosionController>();
         bomb.AddComponent<BombController>().explosion = explosion;
     }
@@ -158,8 +178,9 @@ public static partial class Scenes
         cloneAttack.bombSpawner = Obj("Bomb Spawner", clone.transform, 0.6f, 0.6f).transform;
         cloneAttack.spawnFlash = Sprite("Spawn Flash", clone.transform);
         clone.AddComponent<CloneMovement>();
+        Controls(clone);
         range.clonePrefab = clone;
-        return f;
+        return Controls(f);
     }
 
     // ---- Swordswoman ----
@@ -182,11 +203,11 @@ public static partial class Scenes
         MeleeAttack melee = f.AddComponent<MeleeAttack>();
         melee.attackBox = attackBox.transform;
         melee.sword = sword;
-        melee.multihitStrikeBox = WithAudio(Hitbox("Multihit Strike Box", 2, 1.5f));
+        melee.multihitStrikeBox = WithAudio(Attack("Multihit Strike Box", 2, 1.5f));
         melee.multihitStrikeBox.AddComponent<Multihit>().fxSpawn = Obj("FX Spawn", melee.multihitStrikeBox.transform, 0.8f, 0).transform;
 
         GameObject smite = WithAudio(Prefab("Smite"));
-        GameObject ultSword = WithAudio(Hitbox("Ult Sword", 0.4f, 1.5f));
+        GameObject ultSword = WithAudio(Attack("Ult Sword", 0.4f, 1.5f));
         ultSword.AddComponent<UltSwordController>();
         SmiteController smiteScript = smite.AddComponent<SmiteController>();
         smiteScript.sword = ultSword;
@@ -201,7 +222,7 @@ public static partial class Scenes
         melee.dashFxSpawn = Obj("Dash FX Spawn", f.transform, -0.8f, 0).transform;
         melee.ultParticle = Prefab("Ult Particle");
         melee.ultParticle.AddComponent<SpriteRenderer>();
-        return f;
+        return Controls(f);
     }
 
     // ---- Shieldman ----
@@ -214,7 +235,7 @@ public static partial class Scenes
         anim.AddEvent("ult", 1f, "CastUlt");
         anim.AddEvent("shieldUp", 0.2f, "ShieldIdle");
         shield.shieldBashOrigin = Obj("Shield Bash Origin", f.transform, 0.8f, 0).transform;
-        shield.shieldBash = Hitbox("Shield Bash", 1, 1.5f);
+        shield.shieldBash = Attack("Shield Bash", 1, 1.5f);
         shield.shieldBash.AddComponent<shieldBashBehaviour>();
         shield.sphereOrigin = Obj("Sphere Origin", f.transform, 0.8f, 1).transform;
         shield.turretSphere = Prefab("Turret Sphere");
@@ -222,17 +243,17 @@ public static partial class Scenes
         TurretSphereController turret = shield.turretSphere.AddComponent<TurretSphereController>();
         Set(turret, "fireRate", 1f);
         Set(turret, "lifetime", 6f);
-        turret.bullet = Hitbox("Turret Shot", 0.4f, 0.4f);
+        turret.bullet = Attack("Turret Shot", 0.4f, 0.4f);
         turret.bullet.AddComponent<turretBulletController>();
         turret.bulletSpawn = Obj("Shot Spawn", shield.turretSphere.transform).transform;
         shield.shieldBlastOrigin = Obj("Shield Blast Origin", f.transform, 1.5f, 0).transform;
-        shield.shieldBlast = Hitbox("Shield Blast", 3, 2);
+        shield.shieldBlast = Attack("Shield Blast", 3, 2);
         shield.shieldBlast.AddComponent<shieldBlast>();
         shield.personalBubble = Prefab("Personal Bubble");
         shield.personalBubble.AddComponent<SpriteRenderer>();
         shield.personalBubble.AddComponent<PersonalShield>();
         shield.bubbles = new System.Collections.Generic.List<GameObject>();
-        return f;
+        return Controls(f);
     }
 
     /// <summary>Prefab order is fixed by GameStartController: 0 Ninja, 1 Swordswoman, 2 Shieldman.</summary>

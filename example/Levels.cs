@@ -13,6 +13,8 @@ public static partial class Scenes
     {
         LayerMask.DefineLayer(PlayerLayer, "Player");
         LayerMask.DefineLayer(BossLayer, "Boss");
+        LayerMask.DefineLayer(PlayerAttackLayer, "Player Attack");
+        Physics2D.IgnoreLayerCollision(PlayerLayer, PlayerAttackLayer);
         EngineHost.RegisterScene(Nexus, BuildNexus);
         EngineHost.RegisterScene(KnightStage, BuildKnightStage);
         EngineHost.RegisterScene(WhomperStage, BuildWhomperStage);

@@ -45,10 +45,7 @@ public class ExplosionController : MonoBehaviour
             // after the Add is required.
             foreach (GameObject target in targets)
             {
-                // This compares against each stored target in turn. Any stored entry that differs
-                // lets the object through, so listing it once does not by itself stop a repeat
-                // hit.
-                if (target != collision.gameObject) //if not in the list, deal damage
+                if (!targets.Contains(collision.gameObject)) //if not in the list, deal damage
                 {
                     targets.Add(collision.gameObject);
                     collision.gameObject.SendMessage("Damaged", pH.Damage);

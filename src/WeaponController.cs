@@ -90,7 +90,7 @@ public class WeaponController : MonoBehaviour
                 // the list is not changed while it is being iterated.
                 foreach (var foe in enemies)
                 {
-                    if (collision.gameObject != foe)
+                    if (!enemies.Contains(collision.gameObject))
                     {
                         collision.gameObject.SendMessage("Damaged", pH.Damage);
                         if (!meleeAttack.skill2)

@@ -66,7 +66,7 @@ public class shieldBlast : MonoBehaviour {
             // being iterated.
             foreach (var a in targets)
             {
-                if (a != collision.gameObject)
+                if (!targets.Contains(collision.gameObject))
                 {
                     targets.Add(collision.gameObject);
                     collision.gameObject.SendMessage("Damaged", pH.Damage);

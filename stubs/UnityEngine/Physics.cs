@@ -187,9 +187,18 @@ namespace UnityEngine
         public static Vector2 gravity = new Vector2(0, -9.81f);
 
         static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+        static readonly bool[,] ignored = new bool[32, 32];
+
+        /// <summary>The project's layer collision matrix: colliders on these two layers never meet.</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            ignored[layer1, layer2] = ignore;
+            ignored[layer2, layer1] = ignore;
+        }
 
         internal static void Reset()
         {
+            Array.Clear(ignored);
             queriesStartInColliders = true;
             queriesHitTriggers = true;
             touching.Clear();
@@ -323,6 +332,7 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
+                    if (ignored[a.gameObject.layer, b.gameObject.layer]) continue;
                     Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if (ra == null && rb == null) continue;
                     if (ra != null && ra == rb) continue;
