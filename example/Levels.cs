@@ -197,7 +197,7 @@ public static partial class Scenes
     static void BuildKnightStage()
     {
         Match(-10, 50, Nexus);
-        GameObject knight = Tagged("Knight", "Boss", null, 40, 2);
+        GameObject knight = Tagged("Knight", "Boss", null, 22, 2);
         Kinematic(knight);
         KnightState state = knight.AddComponent<KnightState>();
         Knight_StateManager manager = knight.AddComponent<Knight_StateManager>();
@@ -220,7 +220,7 @@ public static partial class Scenes
         Set(sight.AddComponent<KnightSightController>(), "bossState", state);
         Set(sight.GetComponent<KnightSightController>(), "bossManager", manager);
 
-        Set(state, "spawnBoundary", Obj("Spawn Boundary", null, 28, 0).transform);
+        Set(state, "spawnBoundary", Obj("Spawn Boundary", null, 8, 0).transform);
         Set(state, "enemyGraphic", body);
         Set(state, "chasingCoolDown", 4f);
         Set(state, "chaseDuration", 2f);
@@ -244,18 +244,17 @@ public static partial class Scenes
         crystal.AddComponent<CrystalHealth>();
         Set(crystal.AddComponent<CrystalBehavior>(), "crystalHit_sound", new AudioClip("Crystal Hit"));
         Set(state, "crystal_Prefab", crystal);
-        Set(state, "crystal_SpawnPoint", Obj("Crystal Spawn Point", null, 34, 1).transform);
+        Set(state, "crystal_SpawnPoint", Obj("Crystal Spawn Point", null, 30, 1).transform);
         Set(state, "Turrets", new GameObject[0]);
 
         // The crystal's turrets: three shooting left from the right wall, three right from the left.
         SpawnTurrets spawner = Obj("Turret Spawner").AddComponent<SpawnTurrets>();
-        Transform[] lift = { Obj("Turret Low", null, 0, 3).transform, Obj("Turret High", null, 0, 7).transform };
-        Set(spawner, "turret_ShootLeft", Turret("Turret Shoot Left", knight, 180f, lift));
-        Set(spawner, "turret_ShootRight", Turret("Turret Shoot Right", knight, 0f, lift));
+        Set(spawner, "turret_ShootLeft", Turret("Turret Shoot Left", knight, 180f));
+        Set(spawner, "turret_ShootRight", Turret("Turret Shoot Right", knight, 0f));
         for (int i = 1; i <= 3; i++)
         {
-            Set(spawner, "tl_Sp" + i, Obj("Turret Left Point " + i, null, 48, 1 + 2 * i));
-            Set(spawner, "tr_Sp" + i, Obj("Turret Right Point " + i, null, 20, 1 + 2 * i));
+            Set(spawner, "tl_Sp" + i, Obj("Turret Left Point " + i, null, 40, 4 * i - 3));
+            Set(spawner, "tr_Sp" + i, Obj("Turret Right Point " + i, null, -9, 4 * i - 3));
         }
 
         KnightStageSoundManager music = Obj("Knight Music").AddComponent<KnightStageSoundManager>();
@@ -263,25 +262,26 @@ public static partial class Scenes
         music.boss = knight;
         Set(music, "audios", Clips("Knight Music", 2));
 
-        GameObject gateButton = Zone("Gate Button", 8, 0.5f, 2, 1);
+        GameObject gateButton = Zone("Gate Button", -2, 0.5f, 2, 1);
         InteractableSound(gateButton);
         Knight_GateButtonScript gate = gateButton.AddComponent<Knight_GateButtonScript>();
-        Set(gate, "door", Solid("Gate Door", "Platform", 12, 2, 1, 4));
+        Set(gate, "door", Solid("Gate Door", "Platform", 45, 2, 1, 4));
         Set(gate, "switchOn", new Sprite("Switch On"));
         Set(gate, "switchOff", new Sprite("Switch Off"));
     }
 
-    static GameObject Turret(string name, GameObject knight, float bulletAngle, Transform[] lift)
+    /// <summary>A turret rides its body up and down between two points of its own while active.</summary>
+    static GameObject Turret(string name, GameObject knight, float bulletAngle)
     {
         GameObject turret = Prefab(name);
-        turret.AddComponent<SpriteRenderer>();
         turret.AddComponent<Animator>().enabled = false;
         turret.AddComponent<Rigidbody2D>().gravityScale = 0;
         turret.AddComponent<BoxCollider2D>().enabled = false;
         InteractableSound(turret);
+        GameObject turretBody = Sprite("Turret Body", turret.transform);
         MovingPlatformBehaviour mover = turret.AddComponent<MovingPlatformBehaviour>();
-        mover.platform = turret;
-        mover.points = lift;
+        mover.platform = turretBody;
+        mover.points = new[] { Obj("Turret Low", turret.transform).transform, Obj("Turret High", turret.transform, 0, 2).transform };
         mover.moveSpeed = 1;
         mover.enabled = false;
         GameObject bullet = Prefab(name + " Bullet");
@@ -293,16 +293,16 @@ public static partial class Scenes
         Set(behavior, "KnightBossPrefab", knight);
         Set(behavior, "turret_FiringCD", 1.5f);
         Set(behavior, "bullet_Prefab", bullet);
-        Set(behavior, "bullet_SpawnPoint", Obj("Bullet Spawn Point", turret.transform).transform);
+        Set(behavior, "bullet_SpawnPoint", Obj("Bullet Spawn Point", turretBody.transform).transform);
         return turret;
     }
 
     static void BuildWhomperStage()
     {
         Match(-10, 50, Nexus);
-        GameObject whomper = Tagged("Whomper", "Boss", null, 40, 2);
+        GameObject whomper = Tagged("Whomper", "Boss", null, 22, 2);
         Kinematic(whomper);
-        Set(whomper.AddComponent<WhomperState>(), "spawnBoundary", Obj("Spawn Boundary", null, 28, 0).transform);
+        Set(whomper.AddComponent<WhomperState>(), "spawnBoundary", Obj("Spawn Boundary", null, 8, 0).transform);
         GameObject body = Tagged("Whomper Body", "Enemy", whomper.transform);
         body.layer = BossLayer;
         body.AddComponent<SpriteRenderer>();
@@ -316,41 +316,58 @@ public static partial class Scenes
         Set(music, "audios", Clips("Whomper Music", 2));
 
         // Doors and switches: a pressure plate door, and a two-pad switch that opens two gates.
-        GameObject plate = Zone("Pressure Plate", 6, 0.5f, 2, 1);
-        plate.GetComponent<SpriteRenderer>();
+        GameObject plate = Zone("Pressure Plate", 2, 0.5f, 2, 1);
         InteractableSound(plate);
         PressurePlateScript plateScript = plate.AddComponent<PressurePlateScript>();
-        Set(plateScript, "Door", Solid("Plate Door", "Platform", 9, 2, 1, 4));
+        Set(plateScript, "Door", Solid("Plate Door", "Platform", 48, 2, 1, 4));
         Set(plateScript, "SwitchOn", new Sprite("Plate On"));
         Set(plateScript, "SwitchOff", new Sprite("Plate Off"));
 
-        GameObject pads = Zone("Double Button", 12, 0.5f, 2, 1);
-        Sprite("Double Button Light", pads.transform);
-        InteractableSound(pads);
-        Zone("Double Button Pad 2", 4, 0, 2, 1, pads.transform).AddComponent<DoubleButton_Switch2>();
-        DoubleButton_Switch doubleButton = pads.AddComponent<DoubleButton_Switch>();
-        Set(doubleButton, "buttonToOpenGates", true);
-        Set(doubleButton, "gate1", Solid("Gate 1", "Platform", 19, 2, 1, 4));
-        Set(doubleButton, "gate2", Solid("Gate 2", "Platform", 20, 2, 1, 4));
-        doubleButton.points = new Transform[0];
+        DoubleButton_Switch gates = DoubleButton("Gate Button", 12);
+        Set(gates, "buttonToOpenGates", true);
+        Set(gates, "gate1", Solid("Gate 1", "Platform", 46, 2, 1, 4));
+        Set(gates, "gate2", Solid("Gate 2", "Platform", 47, 2, 1, 4));
+        gates.points = new Transform[0];
+        DoubleButton_Switch items = DoubleButton("Item Button", 28);
+        Set(items, "buttonToInstatiateObject", true);
+        GameObject orbPrefab = OneUseOrb(Prefab("Spawned Orb"));
+        Set(items, "item", orbPrefab);
+        items.points = new[] { Obj("Item Point 1", null, 34, 1).transform, Obj("Item Point 2", null, 36, 1).transform };
 
-        GameObject lift = Sprite("Moving Platform", null, 24, 2);
+        GameObject lift = Sprite("Moving Platform", null, 40, 2);
         MovingPlatformBehaviour mover = lift.AddComponent<MovingPlatformBehaviour>();
         mover.platform = lift;
-        mover.points = new[] { Obj("Lift Low", null, 24, 2).transform, Obj("Lift High", null, 24, 6).transform };
+        mover.points = new[] { Obj("Lift Low", null, 40, 2).transform, Obj("Lift High", null, 40, 6).transform, Obj("Lift Side", null, 43, 6).transform };
         mover.moveSpeed = 2;
 
-        GameObject effector = Zone("Effector Pad", 16, 0.5f, 2, 1);
+        GameObject effector = Zone("Effector Pad", 44, 0.5f, 2, 1);
         effector.GetComponent<BoxCollider2D>().usedByEffector = true;
         AreaEffector2D push = effector.AddComponent<AreaEffector2D>();
         push.forceMagnitude = 40;
         push.enabled = false;
         effector.AddComponent<JumpPadBehaviour>();
 
-        GameObject orb = Sprite("One Use Orb", null, 26, 1);
-        GameObject orbTrigger = Obj("One Use Orb Trigger", orb.transform);
-        orbTrigger.AddComponent<CircleCollider2D>().isTrigger = true;
-        InteractableSound(orbTrigger);
-        orbTrigger.AddComponent<OneUseHealthOrb_Script>();
+        OneUseOrb(Obj("One Use Orb", null, 48, 1));
+    }
+
+    /// <summary>Two pads: the switch itself with its light as child 0, and its second pad as a child.</summary>
+    static DoubleButton_Switch DoubleButton(string name, float x)
+    {
+        GameObject pads = Zone(name, x, 0.5f, 2, 1);
+        Sprite(name + " Light", pads.transform);
+        InteractableSound(pads);
+        Zone(name + " Pad 2", 4, 0, 2, 1, pads.transform).AddComponent<DoubleButton_Switch2>();
+        return pads.AddComponent<DoubleButton_Switch>();
+    }
+
+    static GameObject OneUseOrb(GameObject orb)
+    {
+        orb.AddComponent<SpriteRenderer>();
+        GameObject trigger = Obj(orb.name + " Trigger", orb.transform);
+        trigger.AddComponent<CircleCollider2D>().isTrigger = true;
+        Kinematic(trigger);
+        InteractableSound(trigger);
+        trigger.AddComponent<OneUseHealthOrb_Script>();
+        return orb;
     }
 }
