@@ -216,7 +216,9 @@ public static partial class Scenes
         health.knightHP = 500;
         health.bossManager = manager;
 
-        GameObject sight = Zone("Knight Sight", 0, 0, 16, 6, knight.transform);
+        // The knight sees far ahead (it faces left at first): a player there is chased; one close
+        // by is out of sight, so the knight attacks instead.
+        GameObject sight = Zone("Knight Sight", -9, 0, 10, 6, knight.transform);
         Set(sight.AddComponent<KnightSightController>(), "bossState", state);
         Set(sight.GetComponent<KnightSightController>(), "bossManager", manager);
 
