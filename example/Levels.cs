@@ -342,10 +342,10 @@ public static partial class Scenes
         mover.points = new[] { Obj("Lift Low", null, 40, 2).transform, Obj("Lift High", null, 40, 6).transform, Obj("Lift Side", null, 43, 6).transform };
         mover.moveSpeed = 2;
 
-        GameObject effector = Zone("Effector Pad", 44, 0.5f, 2, 1);
+        GameObject effector = Zone("Effector Pad", 44, 1.5f, 2, 3);
         effector.GetComponent<BoxCollider2D>().usedByEffector = true;
         AreaEffector2D push = effector.AddComponent<AreaEffector2D>();
-        push.forceMagnitude = 40;
+        push.forceMagnitude = 150;
         push.enabled = false;
         effector.AddComponent<JumpPadBehaviour>();
 

@@ -68,9 +68,12 @@ public abstract class Match : Game
         EngineHost.Step();
     }
 
+    /// <summary>Moves a player, and the camera with it so that its bounds do not pull the player back.</summary>
     protected static void Put(GameObject go, float x, float y)
     {
         go.transform.position = new Vector3(x, y, 0);
         go.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        Vector3 cam = Camera.main.transform.position;
+        Camera.main.transform.position = new Vector3(x, cam.y, cam.z);
     }
 }
