@@ -295,7 +295,7 @@ namespace UnityEngine
                 body.transform.position += new Vector3(0, my, 0);
             }
 
-            SendTriggers(Colliders());
+            SendTriggers(colliders);
         }
 
         /// <summary>How far a shape can move along one axis before it meets a solid it was not already inside.</summary>
@@ -327,13 +327,14 @@ namespace UnityEngine
         static void SendTriggers(List<Collider2D> colliders)
         {
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+            Rigidbody2D[] bodies = colliders.ConvertAll(c => c.attachedRigidbody).ToArray();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
                     if (ignored[a.gameObject.layer, b.gameObject.layer]) continue;
-                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody2D ra = bodies[i], rb = bodies[j];
                     if (ra == null && rb == null) continue;
                     if (ra != null && ra == rb) continue;
                     if (a.Overlaps(b)) now.Add((a, b));
