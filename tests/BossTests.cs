@@ -6,13 +6,6 @@ public class BossTests : Match
     static GameObject Knight { get { return GameObject.Find("Knight"); } }
     static KnightState State { get { return Knight.GetComponent<KnightState>(); } }
 
-    static int Count(string name)
-    {
-        int n = 0;
-        foreach (GameObject go in EngineHost.Objects()) if (go.name == name) n++;
-        return n;
-    }
-
     /// <summary>Both players walk right until player 1 has passed x.</summary>
     static void WalkPast(float x)
     {

@@ -22,13 +22,6 @@ public class FighterTests : Match
         Seconds(0.1f);
     }
 
-    static int Count(string name)
-    {
-        int n = 0;
-        foreach (GameObject go in EngineHost.Objects()) if (go.name == name) n++;
-        return n;
-    }
-
     [Fact]
     public void SwordswomanQuickAndGroundedStrongAttacksDamageAndCharge()
     {

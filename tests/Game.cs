@@ -60,6 +60,22 @@ public abstract class Match : Game
         return null;
     }
 
+    /// <summary>How many scene objects bear that name.</summary>
+    protected static int Count(string name)
+    {
+        int n = 0;
+        foreach (GameObject go in EngineHost.Objects()) if (go.name == name) n++;
+        return n;
+    }
+
+    /// <summary>The highest y the object reaches over the next frames.</summary>
+    protected static float Highest(GameObject go, int frames)
+    {
+        float top = 0;
+        for (int i = 0; i < frames; i++) { EngineHost.Step(); top = Mathf.Max(top, go.transform.position.y); }
+        return top;
+    }
+
     protected static void Hold(KeyCode key, float seconds)
     {
         EngineHost.Press(key);

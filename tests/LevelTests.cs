@@ -83,14 +83,12 @@ public class LevelTests : Match
         Assert.False(effector.enabled);
         Tap(KeyCode.W);
         Assert.True(effector.enabled);
-        float top = 0;
-        for (int i = 0; i < 60; i++) { EngineHost.Step(); top = Mathf.Max(top, p1.transform.position.y); }
+        float top = Highest(p1, 60);
         Seconds(1f);
         Put(p1, 41, 1);
         Seconds(0.5f);
         Tap(KeyCode.W);
-        float plain = 0;
-        for (int i = 0; i < 60; i++) { EngineHost.Step(); plain = Mathf.Max(plain, p1.transform.position.y); }
+        float plain = Highest(p1, 60);
         Assert.True(top > plain + 1, top + " vs " + plain);
     }
 

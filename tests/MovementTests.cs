@@ -68,14 +68,12 @@ public class MovementTests : Match
         Start(Scenes.Nexus);
         GameObject p1 = Player(1);
         Tap(KeyCode.W);
-        float plain = 0;
-        for (int i = 0; i < 60; i++) { EngineHost.Step(); plain = Mathf.Max(plain, p1.transform.position.y); }
+        float plain = Highest(p1, 60);
         Seconds(2f);
         Put(p1, 14, 1);
         Seconds(0.2f);
         Tap(KeyCode.W);
-        float padded = 0;
-        for (int i = 0; i < 60; i++) { EngineHost.Step(); padded = Mathf.Max(padded, p1.transform.position.y); }
+        float padded = Highest(p1, 60);
         Assert.True(padded > plain + 1, padded + " vs " + plain);
 
         GameObject teleporter = GameObject.Find("Teleporter");
