@@ -44,7 +44,6 @@ namespace UnityEngine
         public static string ActiveScene { get; private set; } = "";
 
         public static void RegisterScene(string name, Action builder) { builders[name] = builder; }
-        public static bool HasScene(string name) { return builders.ContainsKey(name); }
 
         public static void Reset()
         {
@@ -433,7 +432,6 @@ namespace UnityEngine
                 if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; continue; }
                 if (c.startedFrame >= FrameCount) continue;
                 if (c.waiting is WaitForSeconds && Time.timeAsDouble < c.resumeAt - 1e-6) continue;
-                if (c.waiting is Coroutine inner && !inner.done) continue;
                 Advance(c);
             }
             coroutines.RemoveAll(c => c.done);
@@ -502,7 +500,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly && t.Assembly != engine) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly && t.Assembly != engine) continue;
                     bool serialized = t.Assembly == engine || f.IsPublic || f.IsDefined(typeof(SerializeField));
                     if (!serialized) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));

@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -150,7 +149,6 @@ namespace UnityEngine
             foreach (GameObject go in EngineHost.LiveObjects()) if (go.tag == tag && go.activeInHierarchy) list.Add(go);
             return list.ToArray();
         }
-        public bool CompareTag(string tag) { return this.tag == tag; }
     }
 
     public class Component : Object
@@ -169,7 +167,6 @@ namespace UnityEngine
         public void SendMessage(string methodName) { owner.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
-        public bool CompareTag(string tag) { return owner.tag == tag; }
     }
 
     public class Behaviour : Component
@@ -186,7 +183,6 @@ namespace UnityEngine
                 EngineHost.EnabledChanged(this);
             }
         }
-        public bool isActiveAndEnabled { get { return isEnabled && owner.activeInHierarchy; } }
     }
 
     /// <summary>A running coroutine.</summary>
@@ -214,15 +210,10 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, routine); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines() { EngineHost.StopCoroutines(this, null); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
-    public enum Space { World, Self }
-
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parentTransform;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -233,7 +224,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
         public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -245,15 +235,12 @@ namespace UnityEngine
             get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
             set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale
         {
             get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
         }
 
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 local) { return position + rotation * Vector3.Scale(lossyScale, local); }
         public Vector3 InverseTransformPoint(Vector3 world)
@@ -266,7 +253,6 @@ namespace UnityEngine
         /// <summary>Setting the parent keeps the world position and rotation, as in Unity.</summary>
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
 
-        public void SetParent(Transform newParent) { SetParent(newParent, true); }
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             Vector3 pos = position;
@@ -298,15 +284,10 @@ namespace UnityEngine
             foreach (Transform child in children) if (child.name == childName) return child;
             return null;
         }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         /// <summary>Moves in this transform's own space: rotated, not scaled.</summary>
         public void Translate(Vector3 translation) { position += rotation * translation; }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            if (relativeTo == Space.World) position += translation; else Translate(translation);
-        }
 
         public void Rotate(Vector3 eulers) { localRot = localRot * Quaternion.Euler(eulers); }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
@@ -318,7 +299,6 @@ namespace UnityEngine
         public static readonly List<string> Errors = new List<string>();
 
         public static void Log(object message) { }
-        public static void LogWarning(object message) { }
         public static void LogError(object message) { Errors.Add(message?.ToString()); Console.Error.WriteLine("Error: " + message); }
     }
 }

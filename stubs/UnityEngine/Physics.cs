@@ -27,16 +27,9 @@ namespace UnityEngine
             return -1;
         }
 
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
-            return mask;
-        }
     }
 
     public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-    public enum ForceMode2D { Force, Impulse }
 
     public class Rigidbody2D : Component
     {
@@ -46,19 +39,8 @@ namespace UnityEngine
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         internal Vector2 force;
 
-        public bool isKinematic
-        {
-            get { return bodyType == RigidbodyType2D.Kinematic; }
-            set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        }
-
-        public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
-
-        public void AddForce(Vector2 f) { AddForce(f, ForceMode2D.Force); }
-        public void AddForce(Vector2 f, ForceMode2D mode)
-        {
-            if (mode == ForceMode2D.Impulse) velocity += f / mass; else force += f;
-        }
+        /// <summary>Applied as force / mass x step at the next physics step.</summary>
+        public void AddForce(Vector2 f) { force += f; }
     }
 
     public class Collider2D : Behaviour

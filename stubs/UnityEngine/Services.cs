@@ -10,7 +10,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        static double now, unscaledNow;
+        static double now;
         static float scale = 1f;
 
         public static float deltaTime { get; internal set; }
@@ -18,21 +18,18 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get { return (float)now; } }
         public static double timeAsDouble { get { return now; } }
-        public static float unscaledTime { get { return (float)unscaledNow; } }
         public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); } }
-        public static int frameCount { get { return EngineHost.FrameCount; } }
 
         internal static void Advance(float frame)
         {
             unscaledDeltaTime = frame;
-            unscaledNow += frame;
             deltaTime = frame * scale;
             now += deltaTime;
         }
 
         internal static void Reset()
         {
-            now = unscaledNow = 0;
+            now = 0;
             scale = 1f;
             deltaTime = unscaledDeltaTime = 0f;
             fixedDeltaTime = 0.02f;
@@ -59,12 +56,9 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return EngineHost.held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return EngineHost.held.Contains(key) && !EngineHost.heldBefore.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return !EngineHost.held.Contains(key) && EngineHost.heldBefore.Contains(key); }
-        public static bool GetButton(string name) { return EngineHost.buttons.Contains(name); }
         public static bool GetButtonDown(string name) { return EngineHost.buttons.Contains(name) && !EngineHost.buttonsBefore.Contains(name); }
-        public static bool GetButtonUp(string name) { return !EngineHost.buttons.Contains(name) && EngineHost.buttonsBefore.Contains(name); }
         public static float GetAxis(string name) { return EngineHost.axes.TryGetValue(name, out float v) ? v : 0f; }
 
-        public static bool anyKey { get { return EngineHost.held.Count > 0; } }
         public static bool anyKeyDown
         {
             get
@@ -89,8 +83,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
         public static void Save() { }
     }
@@ -129,13 +121,9 @@ namespace UnityEngine
     {
         public float volume = 1f;
         public AudioClip clip;
-        public bool loop;
         public readonly List<AudioClip> played = new List<AudioClip>();
 
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; played.Add(clip); }
-        public void PlayOneShot(AudioClip oneShot) { played.Add(oneShot); }
-        public void Stop() { isPlaying = false; }
+        public void Play() { played.Add(clip); }
     }
 
     public class Sprite : Object
@@ -153,7 +141,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
     }
 
     public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
@@ -179,7 +166,7 @@ namespace UnityEngine
             public string parameter, method;
             public float seconds;
             public bool loop;
-            public double since = -1;
+                public double since = -1;
             public int fired;
         }
 
@@ -222,7 +209,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
 
         /// <summary>The camera on the active object tagged "MainCamera".</summary>
         public static Camera main
@@ -241,7 +227,6 @@ namespace UnityEngine
         internal int frames;
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 }
 
