@@ -219,8 +219,9 @@ public static partial class Scenes
         // The knight sees far ahead (it faces left at first): a player there is chased; one close
         // by is out of sight, so the knight attacks instead.
         GameObject sight = Zone("Knight Sight", -9, 0, 10, 6, knight.transform);
-        Set(sight.AddComponent<KnightSightController>(), "bossState", state);
-        Set(sight.GetComponent<KnightSightController>(), "bossManager", manager);
+        KnightSightController sightScript = sight.AddComponent<KnightSightController>();
+        Set(sightScript, "bossState", state);
+        Set(sightScript, "bossManager", manager);
 
         Set(state, "spawnBoundary", Obj("Spawn Boundary", null, 8, 0).transform);
         Set(state, "enemyGraphic", body);
