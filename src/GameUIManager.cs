@@ -100,6 +100,7 @@ public class GameUIManager : MonoBehaviour
 
     public void LoadLevel(string level)
     {
+        loadingImage.SetActive(true);
         StartCoroutine(LoadingScreen(level));
     }
 

@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The Shieldman's turret, spawned by ShieldAttack.DeployTurret. It counts itself in its owner's
-/// turretsDeployed, saves the owner's facing in "TurretFaceRight" for turretBulletController, fires
-/// its bullet every fireRate seconds and removes itself after lifetime seconds.
+/// turretsDeployed, keeps the owner's facing at placement, writes it to "TurretFaceRight" for
+/// turretBulletController right before each of its shots (every fireRate seconds) and removes
+/// itself after lifetime seconds.
 /// </summary>
 public class TurretSphereController : MonoBehaviour
 {
@@ -13,6 +14,7 @@ public class TurretSphereController : MonoBehaviour
     public GameObject bullet;
     public Transform bulletSpawn;
     ShieldAttack owner;
+    bool faceRight;
 
     void Start()
     {
@@ -26,14 +28,7 @@ public class TurretSphereController : MonoBehaviour
             }
         }
         owner.turretsDeployed++;
-        if (owner.GetComponent<PlayerMovement>().facingRight)
-        {
-            PlayerPrefs.SetInt("TurretFaceRight", 1);
-        }
-        else
-        {
-            PlayerPrefs.SetInt("TurretFaceRight", 0);
-        }
+        faceRight = owner.GetComponent<PlayerMovement>().facingRight;
         StartCoroutine(Fire());
         StartCoroutine(Expire());
     }
@@ -43,6 +38,7 @@ public class TurretSphereController : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(fireRate);
+            PlayerPrefs.SetInt("TurretFaceRight", faceRight ? 1 : 0);
             Instantiate(bullet, bulletSpawn.position, bulletSpawn.rotation);
         }
     }

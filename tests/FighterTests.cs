@@ -213,16 +213,18 @@ public class FighterTests : Match
     }
 
     [Fact]
-    public void ShieldmanDeploysAtMostTwoTurretsThatShootAndExpire()
+    public void ShieldmanDeploysAtMostTwoTurretsThatEachShootTheirOwnWayAndExpire()
     {
         GameObject p1 = Ready("Shieldman", 8.5f);
         ShieldAttack shield = p1.GetComponent<ShieldAttack>();
         p1.GetComponent<SkillChargeController>().skillCharge = 100;
+        Hold(KeyCode.A, 0.1f);
         Tap(KeyCode.T);
         Seconds(0.5f);
         Assert.Equal(1, shield.turretsDeployed);
         Assert.Equal(70f, Skill(p1));
-        Assert.Equal(1, PlayerPrefs.GetInt("TurretFaceRight"));
+        float leftTurret = GameObject.Find("Turret Sphere(Clone)").transform.position.x;
+        Hold(KeyCode.D, 0.5f);
         Tap(KeyCode.T);
         Seconds(0.5f);
         Tap(KeyCode.T);
@@ -230,7 +232,25 @@ public class FighterTests : Match
         Assert.Equal(2, shield.turretsDeployed);
         Assert.Equal(2, Count("Turret Sphere(Clone)"));
         Assert.Equal(40f, Skill(p1));
-        Seconds(1f);
+
+        // Each shot flies on from the side of the turret that fired it: left of the first, right of the second.
+        var born = new System.Collections.Generic.Dictionary<GameObject, float>();
+        int left = 0, right = 0;
+        for (int frame = 0; frame < 150; frame++)
+        {
+            EngineHost.Step();
+            foreach (GameObject shot in EngineHost.Objects())
+            {
+                if (shot.name != "Turret Shot(Clone)") continue;
+                float x = shot.transform.position.x, start;
+                if (!born.TryGetValue(shot, out start)) { born[shot] = x; continue; }
+                if (x == start) continue;
+                bool fromLeftTurret = start < leftTurret + 1;
+                Assert.Equal(fromLeftTurret, x < start);
+                if (fromLeftTurret) left++; else right++;
+            }
+        }
+        Assert.True(left > 0 && right > 0, left + " left, " + right + " right");
         Assert.True(Boss.HP <= 420, "turret shots " + Boss.HP);
         Seconds(5f);
         Assert.Equal(0, shield.turretsDeployed);

@@ -107,6 +107,7 @@ public class MatchTests : Match
         Assert.True(MenuButton.Click("Nexus Yes"));
         Image bar = Controller.GetComponent<GameUIManager>().loadingBar;
         Seconds(0.06f);
+        Assert.NotNull(GameObject.Find("Loading Image"));
         Assert.True(bar.fillAmount > 0);
         Seconds(0.1f);
         Assert.Equal(Scenes.Nexus, Scene);

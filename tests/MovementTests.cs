@@ -47,7 +47,7 @@ public class MovementTests : Match
     }
 
     [Fact]
-    public void GrabKeyCarriesTheOtherPlayerToTheHoldPointAndThrowsIt()
+    public void GrabKeyCarriesTheOtherPlayerToTheHoldPointAndThrowsItToRest()
     {
         Start(Scenes.Nexus);
         GameObject p1 = Player(1), p2 = Player(2);
@@ -60,6 +60,11 @@ public class MovementTests : Match
         Tap(Scenes.GrabKey);
         Rigidbody2D thrown = p2.GetComponent<Rigidbody2D>();
         Assert.True(thrown.velocity.x > 0 && thrown.velocity.y > 0);
+        Seconds(3f);
+        Assert.Equal(0f, thrown.velocity.x);
+        float x = p2.transform.position.x;
+        Hold(KeyCode.LeftArrow, 0.5f);
+        Assert.True(p2.transform.position.x < x - 2, "walked back from " + x + " to " + p2.transform.position.x);
     }
 
     [Fact]

@@ -1,6 +1,6 @@
-// A stand-in for Unity: 2D physics. Bodies fall, take forces and stop on solid colliders; trigger
-// overlaps send OnTriggerEnter2D / Stay2D / Exit2D; queries test the same world-space shapes
-// (boxes and circles, scale applied, rotation ignored; a PolygonCollider2D is a box).
+// A stand-in for Unity: 2D physics. Bodies fall, take forces, stop on solid colliders and slow as they
+// slide on them; trigger overlaps send OnTriggerEnter2D / Stay2D / Exit2D; queries test the same
+// world-space shapes (boxes and circles, scale applied, rotation ignored; a PolygonCollider2D is a box).
 using System;
 using System.Collections.Generic;
 
@@ -273,11 +273,18 @@ namespace UnityEngine
                 if (mx != move.x) body.velocity = new Vector2(0, body.velocity.y);
                 body.transform.position += new Vector3(mx, 0, 0);
                 float my = Sweep(shape, solids, move.y, false);
-                if (my != move.y) body.velocity = new Vector2(body.velocity.x, 0);
+                if (my != move.y) body.velocity = new Vector2(move.y < 0 ? Friction(body, dt) : body.velocity.x, 0);
                 body.transform.position += new Vector3(0, my, 0);
             }
 
             SendTriggers(colliders);
+        }
+
+        /// <summary>A body resting on a solid: the default material's friction (0.4 x its weight) slows its slide.</summary>
+        static float Friction(Rigidbody2D body, float dt)
+        {
+            float vx = body.velocity.x, slow = 0.4f * -gravity.y * body.gravityScale * dt;
+            return Math.Abs(vx) <= slow ? 0 : vx - Math.Sign(vx) * slow;
         }
 
         /// <summary>How far a shape can move along one axis before it meets a solid it was not already inside.</summary>
