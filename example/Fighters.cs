@@ -203,7 +203,9 @@ public static partial class Scenes
         MeleeAttack melee = f.AddComponent<MeleeAttack>();
         melee.attackBox = attackBox.transform;
         melee.sword = sword;
+        // Spawned at her centre; its box lies ahead of her, as far as the sword reaches.
         melee.multihitStrikeBox = WithAudio(Attack("Multihit Strike Box", 2, 1.5f));
+        melee.multihitStrikeBox.GetComponent<BoxCollider2D>().offset = new Vector2(1, 0);
         melee.multihitStrikeBox.AddComponent<Multihit>().fxSpawn = Obj("FX Spawn", melee.multihitStrikeBox.transform, 0.8f, 0).transform;
 
         GameObject smite = WithAudio(Prefab("Smite"));

@@ -8,6 +8,8 @@ public static partial class Scenes
     public const string Nexus = "Nexus";
     public const string KnightStage = "Knight_Stage_Final";
     public const string WhomperStage = "Team_branomex";
+    /// <summary>A boss's body above its root, which stands at the players' height (y 1).</summary>
+    const float BossBodyHeight = 4;
 
     static void RegisterLevels()
     {
@@ -126,6 +128,13 @@ public static partial class Scenes
         return follow;
     }
 
+    static void HealthOrb(float x)
+    {
+        GameObject orb = Zone("Health Orb", x, 1, 1, 1);
+        InteractableSound(orb);
+        Set(orb.AddComponent<HealthOrbScript>(), "healthOrbRespawnTimer", 10f);
+    }
+
     static GameObject Portal(string name, float x, string scene)
     {
         GameObject frame = Sprite(name + " Frame", null, x, 1.5f);
@@ -186,9 +195,7 @@ public static partial class Scenes
         GameObject teleporter = Zone("Teleporter", 18, 1, 1, 2);
         teleporter.AddComponent<Telporter_Script>();
         Obj("Teleporter Exit", teleporter.transform, 6, 4);
-        GameObject orb = Zone("Health Orb", 22, 1, 1, 1);
-        InteractableSound(orb);
-        Set(orb.AddComponent<HealthOrbScript>(), "healthOrbRespawnTimer", 10f);
+        HealthOrb(22);
         RotationBehaviour spin = Sprite("Spinning Gem", null, 26, 3).AddComponent<RotationBehaviour>();
         Set(spin, "rotationSpeed", 2);
         Set(spin, "bobbingSpeed", 2);
@@ -197,7 +204,7 @@ public static partial class Scenes
     static void BuildKnightStage()
     {
         Match(-10, 50, Nexus);
-        GameObject knight = Tagged("Knight", "Boss", null, 22, 2);
+        GameObject knight = Tagged("Knight", "Boss", null, 22, 1);
         Kinematic(knight);
         KnightState state = knight.AddComponent<KnightState>();
         Knight_StateManager manager = knight.AddComponent<Knight_StateManager>();
@@ -207,18 +214,22 @@ public static partial class Scenes
         manager.bossState = state;
         state.bossManager = manager;
 
-        GameObject body = Tagged("Knight Body", "Enemy", knight.transform);
+        // The "Enemy" body stands 5 above the floor (the death cinematic places the players 4 below
+        // it and the exit portal 2 below it); its tall box reaches down to the players.
+        GameObject body = Tagged("Knight Body", "Enemy", knight.transform, 0, BossBodyHeight);
         body.layer = BossLayer;
         body.AddComponent<SpriteRenderer>();
         body.AddComponent<Animator>();
-        body.AddComponent<PolygonCollider2D>().size = new Vector2(2, 4);
+        body.AddComponent<PolygonCollider2D>().size = new Vector2(2, 2 * BossBodyHeight + 2);
         Knight_Health health = body.AddComponent<Knight_Health>();
         health.knightHP = 500;
         health.bossManager = manager;
 
         // The knight sees far ahead (it faces left at first): a player there is chased; one close
-        // by is out of sight, so the knight attacks instead.
-        GameObject sight = Zone("Knight Sight", -9, 0, 10, 6, knight.transform);
+        // by is out of sight, so the knight attacks instead. The zone sits at the knight's origin,
+        // where its script compares the target's x, and looks ahead through its collider's offset.
+        GameObject sight = Zone("Knight Sight", 0, 0, 10, 6, knight.transform);
+        sight.GetComponent<BoxCollider2D>().offset = new Vector2(-9, 0);
         KnightSightController sightScript = sight.AddComponent<KnightSightController>();
         Set(sightScript, "bossState", state);
         Set(sightScript, "bossManager", manager);
@@ -265,6 +276,8 @@ public static partial class Scenes
         music.boss = knight;
         Set(music, "audios", Clips("Knight Music", 2));
 
+        HealthOrb(2);
+
         GameObject gateButton = Zone("Gate Button", -2, 0.5f, 2, 1);
         InteractableSound(gateButton);
         Knight_GateButtonScript gate = gateButton.AddComponent<Knight_GateButtonScript>();
@@ -303,14 +316,14 @@ public static partial class Scenes
     static void BuildWhomperStage()
     {
         Match(-10, 50, Nexus);
-        GameObject whomper = Tagged("Whomper", "Boss", null, 22, 2);
+        GameObject whomper = Tagged("Whomper", "Boss", null, 22, 1);
         Kinematic(whomper);
         Set(whomper.AddComponent<WhomperState>(), "spawnBoundary", Obj("Spawn Boundary", null, 8, 0).transform);
-        GameObject body = Tagged("Whomper Body", "Enemy", whomper.transform);
+        GameObject body = Tagged("Whomper Body", "Enemy", whomper.transform, 0, BossBodyHeight);
         body.layer = BossLayer;
         body.AddComponent<SpriteRenderer>();
         body.AddComponent<Animator>();
-        body.AddComponent<BoxCollider2D>().size = new Vector2(3, 4);
+        body.AddComponent<BoxCollider2D>().size = new Vector2(3, 2 * BossBodyHeight + 2);
         body.AddComponent<WhomperHealth>().whomperHP = 500;
 
         LevelSoundManager music = Obj("Level Music").AddComponent<LevelSoundManager>();

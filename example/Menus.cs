@@ -62,7 +62,7 @@ public static partial class Scenes
         ui.loadingBar = LoadingScreen(out loadingImage);
         ui.loadingImage = loadingImage;
 
-        GameObject play = Button("Play", ui.menu.transform, () => ui.LoadLevel(ControlSelect));
+        Button("Play", ui.menu.transform, () => ui.LoadLevel(ControlSelect));
         Button("Options Button", ui.menu.transform, () => { ui.ToggleOptions(); ui.ToggleMenu(); });
         Button("How To Play", ui.menu.transform, () => { ui.ToggleHowToPlay(); ui.ToggleMenu(); });
         Button("Credits", ui.menu.transform, () => { ui.ToggleCredits(); ui.ToggleMenu(); });
@@ -72,7 +72,9 @@ public static partial class Scenes
         Button("Credits Back", ui.credits.transform, () => { ui.ToggleCredits(); ui.ToggleMenu(); });
         Button("Quit Yes", ui.quitConfirm.transform, ui.Quit);
         Button("Quit No", ui.quitConfirm.transform, () => { ui.ToggleQuit(); ui.ToggleMenu(); });
-        canvas.AddComponent<KeySelect>().firstButton = play;
+        // Each panel's own KeySelect: Up/Down picks that panel's first button while it shows.
+        foreach (GameObject panel in new[] { ui.menu, ui.options, ui.howToPlay, ui.credits, ui.quitConfirm })
+            panel.AddComponent<KeySelect>().firstButton = panel.transform.GetChild(0).gameObject;
 
         SoundManager sound = MenuMusic();
         sound.bgmSlider = Obj("BGM Slider", ui.options.transform).AddComponent<Slider>();

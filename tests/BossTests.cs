@@ -22,10 +22,14 @@ public class BossTests : Match
         Seconds(3f);
         Assert.Null(State.GetSet_target);
         Assert.Equal(22f, Knight.transform.position.x);
-        WalkPast(8f);
+        WalkPast(14f);
         Assert.True(State.crossed);
         Assert.NotNull(State.GetSet_target);
-        Seconds(1f);
+        for (int frame = 0; frame < 50; frame++)
+        {
+            EngineHost.Step();
+            Assert.False(State.GetSet_facingRight, "faces away from the players on its left at frame " + frame);
+        }
         Assert.True(Knight.transform.position.x < 22f);
 
         GameObject p1 = Player(1);
@@ -55,6 +59,21 @@ public class BossTests : Match
     }
 
     [Fact]
+    public void APlayerTheKnightHurtIsHealedByTheStagesOrb()
+    {
+        Start(Scenes.KnightStage);
+        PlayerHealth health = Player(1).GetComponent<PlayerHealth>();
+        WalkPast(16f);
+        Assert.True(Until(() => health.HP < 100, 10f) < 10f);
+        float hurt = health.HP;
+        EngineHost.Press(KeyCode.A, KeyCode.LeftArrow);
+        Until(() => Player(1).transform.position.x < 2, 5f);
+        EngineHost.Release(KeyCode.A, KeyCode.LeftArrow);
+        EngineHost.Step();
+        Assert.Equal(hurt + 20, health.HP);
+    }
+
+    [Fact]
     public void KnightMusicSwapsOnceTheBossIsInViewAndAPlayerCrossed()
     {
         Start(Scenes.KnightStage);
@@ -72,9 +91,12 @@ public class BossTests : Match
     }
 
     [Fact]
-    public void KnightDiesOnceAndTheCameraShowsTheVictoryAndTheExitPortal()
+    public void KnightDiesOnceAfterAChaseAndTheCameraShowsTheVictoryAndTheExitPortal()
     {
         Start(Scenes.KnightStage);
+        WalkPast(8f);
+        Seconds(1f);
+        Assert.True(Knight.transform.position.x < 22f);
         GameObject body = GameObject.Find("Knight Body");
         body.SendMessage("Damaged", 600f);
         EngineHost.Step();
@@ -91,18 +113,23 @@ public class BossTests : Match
         Hold(KeyCode.D, 0.3f);
         Assert.Equal(x, Player(1).transform.position.x);
         Seconds(1f);
-        Assert.Equal(22f, cam.position.x, 1);
+        Assert.Equal(body.transform.position.x, cam.position.x, 1);
         Assert.NotNull(GameObject.Find("Victory Banner"));
-        Assert.Equal(15f, Player(1).transform.position.x, 1);
         Seconds(4f);
-        GameObject portal = GameObject.Find("Exit Portal(Clone)");
-        Assert.NotNull(portal);
+        Assert.NotNull(GameObject.Find("Exit Portal(Clone)"));
         Seconds(4f);
         Assert.Null(GameObject.Find("Victory Banner"));
-        Hold(KeyCode.D, 0.3f);
-        Assert.True(Player(1).transform.position.x > 15.5f);
-        Player(1).transform.position = portal.transform.position;
-        Seconds(0.1f);
+        WalkIntoTheExitPortal();
+    }
+
+    /// <summary>After a boss's death both players stand on the floor and walk right into the exit portal.</summary>
+    static void WalkIntoTheExitPortal()
+    {
+        Assert.Equal(1f, Player(1).transform.position.y, 2);
+        Assert.Equal(1f, Player(2).transform.position.y, 2);
+        EngineHost.Press(KeyCode.D, KeyCode.RightArrow);
+        Until(() => Scene == Scenes.Nexus, 5f);
+        EngineHost.Release(KeyCode.D, KeyCode.RightArrow);
         Assert.Equal(Scenes.Nexus, Scene);
     }
 
@@ -172,5 +199,7 @@ public class BossTests : Match
         Assert.NotNull(GameObject.Find("Victory Banner"));
         Seconds(4f);
         Assert.NotNull(GameObject.Find("Exit Portal(Clone)"));
+        Seconds(4f);
+        WalkIntoTheExitPortal();
     }
 }

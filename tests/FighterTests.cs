@@ -18,7 +18,8 @@ public class FighterTests : Match
     /// <summary>Moves the Whomper so that its near edge is gap in front of player 1's centre.</summary>
     static void BossAt(float gap)
     {
-        GameObject.Find("Whomper").transform.position = new Vector3(Player(1).transform.position.x + gap + 1.5f, 2, 0);
+        Transform whomper = GameObject.Find("Whomper").transform;
+        whomper.position = new Vector3(Player(1).transform.position.x + gap + 1.5f, whomper.position.y, 0);
         Seconds(0.1f);
     }
 
@@ -57,13 +58,16 @@ public class FighterTests : Match
         Assert.True(p1.transform.position.x > x + 3);
         Assert.Equal(0f, Skill(p1));
 
-        BossAt(0.5f);
+        // Multihit lands from as far as the quick attack reaches.
+        BossAt(1.5f);
+        Tap(KeyCode.Q);
+        Seconds(0.5f);
+        Assert.Equal(490f, Boss.HP);
         p1.GetComponent<SkillChargeController>().skillCharge = 35;
-        Seconds(0.1f);
         Tap(KeyCode.T);
         Seconds(1.4f);
         Assert.Equal(0f, Skill(p1));
-        Assert.True(Boss.HP <= 500 - 4 * 40, "multihit strikes " + Boss.HP);
+        Assert.True(Boss.HP <= 490 - 4 * 40, "multihit strikes " + Boss.HP);
     }
 
     [Fact]

@@ -8,7 +8,7 @@ public class MenuTests : Game
     static EventSystem Events { get { return GameObject.Find("EventSystem").GetComponent<EventSystem>(); } }
 
     [Fact]
-    public void MainMenuResetsBossPrefsTogglesPanelsAndReselectsTheFirstButton()
+    public void MainMenuResetsBossPrefsTogglesPanelsAndReselectsTheShownPanelsFirstButton()
     {
         PlayerPrefs.SetString("KnightAlive", "false");
         PlayerPrefs.SetString("WhomperAlive", "false");
@@ -24,7 +24,7 @@ public class MenuTests : Game
         Assert.Null(GameObject.Find("Menu"));
         Assert.Null(Events.currentSelectedGameObject);
         Tap(KeyCode.UpArrow);
-        Assert.Equal("Play", Events.currentSelectedGameObject.name);
+        Assert.Equal("Options Back", Events.currentSelectedGameObject.name);
         Assert.True(MenuButton.Click("Options Back"));
         Assert.NotNull(GameObject.Find("Menu"));
         Assert.Null(GameObject.Find("Options"));
