@@ -6,14 +6,17 @@ public class BossTests : Match
     static GameObject Knight { get { return GameObject.Find("Knight"); } }
     static KnightState State { get { return Knight.GetComponent<KnightState>(); } }
 
-    /// <summary>Both players walk right until player 1 has passed x.</summary>
-    static void WalkPast(float x)
+    /// <summary>Both players walk, holding the given keys, until the condition holds (10 s at most).</summary>
+    static void Walk(System.Func<bool> until, params KeyCode[] keys)
     {
-        EngineHost.Press(KeyCode.D, KeyCode.RightArrow);
-        Until(() => Player(1).transform.position.x >= x, 10f);
-        EngineHost.Release(KeyCode.D, KeyCode.RightArrow);
+        EngineHost.Press(keys);
+        Until(until, 10f);
+        EngineHost.Release(keys);
         EngineHost.Step();
     }
+
+    /// <summary>Both players walk right until player 1 has passed x.</summary>
+    static void WalkPast(float x) { Walk(() => Player(1).transform.position.x >= x, KeyCode.D, KeyCode.RightArrow); }
 
     [Fact]
     public void KnightWaitsForTheBoundaryThenTargetsFacesAndChases()
@@ -66,10 +69,7 @@ public class BossTests : Match
         WalkPast(16f);
         Assert.True(Until(() => health.HP < 100, 10f) < 10f);
         float hurt = health.HP;
-        EngineHost.Press(KeyCode.A, KeyCode.LeftArrow);
-        Until(() => Player(1).transform.position.x < 2, 5f);
-        EngineHost.Release(KeyCode.A, KeyCode.LeftArrow);
-        EngineHost.Step();
+        Walk(() => Player(1).transform.position.x < 2, KeyCode.A, KeyCode.LeftArrow);
         Assert.Equal(hurt + 20, health.HP);
     }
 
@@ -127,9 +127,7 @@ public class BossTests : Match
     {
         Assert.Equal(1f, Player(1).transform.position.y, 2);
         Assert.Equal(1f, Player(2).transform.position.y, 2);
-        EngineHost.Press(KeyCode.D, KeyCode.RightArrow);
-        Until(() => Scene == Scenes.Nexus, 5f);
-        EngineHost.Release(KeyCode.D, KeyCode.RightArrow);
+        Walk(() => Scene == Scenes.Nexus, KeyCode.D, KeyCode.RightArrow);
         Assert.Equal(Scenes.Nexus, Scene);
     }
 
