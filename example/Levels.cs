@@ -277,6 +277,7 @@ public static partial class Scenes
         Set(music, "audios", Clips("Knight Music", 2));
 
         HealthOrb(2);
+        OneUseOrb(Obj("One Use Orb", null, 5, 1));
 
         GameObject gateButton = Zone("Gate Button", -2, 0.5f, 2, 1);
         InteractableSound(gateButton);
@@ -362,8 +363,6 @@ public static partial class Scenes
         push.forceMagnitude = 150;
         push.enabled = false;
         effector.AddComponent<JumpPadBehaviour>();
-
-        OneUseOrb(Obj("One Use Orb", null, 48, 1));
     }
 
     /// <summary>Two pads: the switch itself with its light as child 0, and its second pad as a child.</summary>

@@ -62,15 +62,19 @@ public class BossTests : Match
     }
 
     [Fact]
-    public void APlayerTheKnightHurtIsHealedByTheStagesOrb()
+    public void APlayerTheKnightHurtIsHealedByTheStagesOrbs()
     {
         Start(Scenes.KnightStage);
         PlayerHealth health = Player(1).GetComponent<PlayerHealth>();
         WalkPast(16f);
         Assert.True(Until(() => health.HP < 100, 10f) < 10f);
         float hurt = health.HP;
-        Walk(() => Player(1).transform.position.x < 2, KeyCode.A, KeyCode.LeftArrow);
+        Walk(() => Player(1).transform.position.x < 4, KeyCode.A);
         Assert.Equal(hurt + 20, health.HP);
+        Seconds(0.5f);
+        Assert.Null(GameObject.Find("One Use Orb"));
+        Walk(() => Player(1).transform.position.x < 2, KeyCode.A);
+        Assert.Equal(hurt + 40, health.HP);
     }
 
     [Fact]

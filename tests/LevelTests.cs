@@ -118,11 +118,11 @@ public class LevelTests : Match
         Seconds(10f);
         Assert.True(orb.enabled);
 
-        Start(Scenes.WhomperStage);
+        Start(Scenes.KnightStage);
         p1 = Player(1);
         health = p1.GetComponent<PlayerHealth>();
         health.HP = 50;
-        Put(p1, 48, 1);
+        Put(p1, 5, 1);
         Seconds(0.2f);
         Assert.Equal(70f, health.HP);
         Seconds(0.4f);
