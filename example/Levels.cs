@@ -94,10 +94,10 @@ public static partial class Scenes
         Button("Resume", pause.pauseMenu.transform, pause.PauseToggle);
         Button("Pause How To Play Button", pause.pauseMenu.transform, pause.ToggleHowToPlay);
         Button("Back To Nexus", pause.pauseMenu.transform, pause.ToggleNexusConfirm);
-        Button("Nexus Yes", pause.nexusConfirm.transform, () => { pause.PauseToggle(); pause.LoadLevel(Nexus); });
+        Button("Nexus Yes", pause.nexusConfirm.transform, () => pause.LoadLevel(Nexus));
         Button("Nexus No", pause.nexusConfirm.transform, pause.ToggleNexusConfirm);
         Button("Quit To Menu", pause.pauseMenu.transform, pause.ToggleQuitConfirm);
-        Button("Menu Yes", pause.quitConfirm.transform, () => { pause.PauseToggle(); pause.LoadLevel(MainMenu); });
+        Button("Menu Yes", pause.quitConfirm.transform, () => pause.LoadLevel(MainMenu));
         Button("Menu No", pause.quitConfirm.transform, pause.ToggleQuitConfirm);
 
         PlayerHealthBarScript health = hud.AddComponent<PlayerHealthBarScript>();

@@ -257,15 +257,19 @@ public class CameraFollow : MonoBehaviour
     //The camera pulls back after and becomes a player follow cam, resets to original zoom level and releases the controls from the player
     private void CinematicDeathCam()
     {
-        // Locks both players, then stores the zoom to restore and the boss position at the
-        // camera's own z, so MoveTowards never changes the camera's depth.
+        // Locks both players, then stores the zoom to restore (only before the return starts)
+        // and the boss position at the camera's own z, so MoveTowards never changes the camera's
+        // depth.
         if (!moving)
         {
             cinematicComplete = false;
             cinematicActive = true;
             player1.gameObject.GetComponent<PlayerMovement>().LockMovement();
             player2.gameObject.GetComponent<PlayerMovement>().LockMovement();
-            prevVert = Camera.main.orthographicSize;
+            if (!returning)
+            {
+                prevVert = Camera.main.orthographicSize;
+            }
             bossPos = boss.transform.position;
             bossPos.z = transform.position.z;
 
@@ -333,20 +337,21 @@ public class CameraFollow : MonoBehaviour
 
         yield return new WaitForSeconds(2f);
 
-        // Refreshes the players and view bounds, then sets the size directly back to prevVert.
+        // Refreshes the players and view bounds, then sets the size directly back to prevVert;
+        // cinematicComplete stops the cinematic's zoom from undoing it.
         FindPlayers();
         CompareDistance();
         Camera.main.orthographicSize = prevVert;
+        cinematicComplete = true;
 
         yield return new WaitForSeconds(2f);
         //Cinematic camera asset reset
         victoryBanner.SetActive(false);      
         // About 8 s after arrival, both players are unlocked. Clearing cinematicActive lets Update
-        // resume the normal follow, and cinematicComplete stops the cinematic for good.
+        // resume the normal follow.
         player1.gameObject.GetComponent<PlayerMovement>().UnlockMovement();
         player2.gameObject.GetComponent<PlayerMovement>().UnlockMovement();
         cinematicActive = false;
-        cinematicComplete = true;
         returning = false;
     }
 

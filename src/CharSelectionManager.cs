@@ -21,6 +21,7 @@ public class CharSelectionManager : MonoBehaviour
     public GameObject p2SelectText;
 
     bool p1Controller, p2Controller;
+    bool p1StickHeld, p2StickHeld;
 
     int player1Select;
     int player2Select;
@@ -165,9 +166,8 @@ public class CharSelectionManager : MonoBehaviour
         //if player 1 is moved along x axis, while player 1 is not ready
         if(Input.GetAxis("Horizontal1") != 0 || Input.GetAxis("DpadHorz1") != 0)
         {
-            // GetAxis is read every frame, so holding the stick at full tilt keeps stepping the
-            // cursor each frame.
-            if (!player1Ready)
+            // A held stick steps the cursor once; it steps again only after going back to rest.
+            if (!player1Ready && !p1StickHeld)
             {
                 // cycle right if neither cursor is at last character
                 if ((Input.GetAxis("Horizontal1") == 1 || Input.GetAxis("DpadHorz1") == 1) && player1Select + 1 < characters.Length)
@@ -185,6 +185,7 @@ public class CharSelectionManager : MonoBehaviour
                     }
                     // Runs even when the move was refused, leaving the selector where it was.
                     selectors[0].transform.position = characters[player1Select].transform.position;
+                    p1StickHeld = true;
                 }
                 // cycle left if neither cursor is at first character
                 else if ((Input.GetAxis("Horizontal1") == -1 || Input.GetAxis("DpadHorz1") == -1) && player1Select - 1 >= 0)
@@ -201,8 +202,13 @@ public class CharSelectionManager : MonoBehaviour
                         audioCon.PlayClip(0);
                     }
                     selectors[0].transform.position = characters[player1Select].transform.position;
+                    p1StickHeld = true;
                 }
             }
+        }
+        else
+        {
+            p1StickHeld = false;
         }
 
         //toggle ready state
@@ -294,7 +300,7 @@ public class CharSelectionManager : MonoBehaviour
         //if player 2 is moved along x axis, while player 2 is not ready
         if (Input.GetAxis("Horizontal2") != 0 || Input.GetAxis("DpadHorz2") != 0)
         {
-            if (!player2Ready)
+            if (!player2Ready && !p2StickHeld)
             {
                 // cycle right if neither cursor is at last character
                 if ((Input.GetAxis("Horizontal2") == 1 || Input.GetAxis("DpadHorz2") == 1) && player2Select + 1 < characters.Length)
@@ -311,6 +317,7 @@ public class CharSelectionManager : MonoBehaviour
                         audioCon.PlayClip(0);
                     }
                     selectors[1].transform.position = characters[player2Select].transform.position;
+                    p2StickHeld = true;
                 }
                 // cycle left if neither cursor is at first character
                 else if ((Input.GetAxis("Horizontal2") == -1 || Input.GetAxis("DpadHorz2") == -1) && player2Select - 1 >= 0)
@@ -327,8 +334,13 @@ public class CharSelectionManager : MonoBehaviour
                         audioCon.PlayClip(0);
                     }
                     selectors[1].transform.position = characters[player2Select].transform.position;
+                    p2StickHeld = true;
                 }
             }
+        }
+        else
+        {
+            p2StickHeld = false;
         }
 
         //toggle ready state

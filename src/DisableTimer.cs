@@ -63,6 +63,7 @@ public class DisableTimer : MonoBehaviour
         yield return new WaitForSeconds(2f);
         teamLogo.SetActive(false);
         conScreen.SetActive(true);
+        teamCanSkip = false;
         StartCoroutine(ConEnd());
     }
 

@@ -100,6 +100,10 @@ public class GameUIManager : MonoBehaviour
 
     public void LoadLevel(string level)
     {
+        // A load from the pause menu resumes time and sound, so the next scene does not start
+        // frozen.
+        Time.timeScale = 1;
+        AudioListener.pause = false;
         loadingImage.SetActive(true);
         StartCoroutine(LoadingScreen(level));
     }

@@ -47,11 +47,12 @@ public class GrabThrowScript : MonoBehaviour
                 if(hit.collider.gameObject.GetComponent<Rigidbody2D>()!= null)
                     hit.collider.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(transform.localScale.x, 1) * throwForce;
             }
-            
-            if(grabbed)
-            {
-                hit.collider.gameObject.transform.position = holdPoint.position;
-            }
+        }
+
+        // The grabbed player is kept at holdPoint every frame until thrown.
+        if(grabbed)
+        {
+            hit.collider.gameObject.transform.position = holdPoint.position;
         }
     }
 }

@@ -195,24 +195,24 @@ public class MeleeAttack : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Several flags can be true in the same frame, and each move then advances the shared
-        // timer, so two moves together run at double speed.
+        // Several flags can be true in the same frame, but the moves share one timer, so only the
+        // first set one runs; the others wait until it ends.
         if (attack1)
         {            
             StrongAttack();
         }
 
-        if(attack2)
+        else if(attack2)
         {
             QuickAttack();
         }
 
-        if(skill1)
+        else if(skill1)
         {
             DashAttack();
         }
 
-        if(skill2)
+        else if(skill2)
         {
             Multihit();
         }
@@ -368,7 +368,7 @@ public class MeleeAttack : MonoBehaviour
     }
 
     /// <summary>
-    /// Does not set isAttacking, so inputs are still read and another move can start while it runs.
+    /// Does not set isAttacking, so inputs are still read; a move pressed meanwhile starts once it ends.
     /// </summary>
     private void QuickAttack()
     {
@@ -398,17 +398,16 @@ public class MeleeAttack : MonoBehaviour
 
         else if (timer >= 0.4f)
         {
-            // The stored default rotation is rewritten here with its z angle mirrored for the
-            // current facing, and later moves reset to this new value.
+            // The box rests at the default rotation with its z angle mirrored for the current
+            // facing; the stored default itself is kept.
             float flip = defaultAttackRot.eulerAngles.z;
 
             if(!pM.facingRight)
             {
                 flip = -defaultAttackRot.eulerAngles.z;
             }
-            defaultAttackRot = Quaternion.Euler(defaultAttackRot.eulerAngles.x, defaultAttackRot.eulerAngles.y, flip);
             attackBox.localPosition = defaultAttackPos;
-            attackBox.rotation = defaultAttackRot;
+            attackBox.rotation = Quaternion.Euler(defaultAttackRot.eulerAngles.x, defaultAttackRot.eulerAngles.y, flip);
             
             timer = 0;
             attack2 = false;
@@ -542,15 +541,18 @@ public class MeleeAttack : MonoBehaviour
         GameObject ultPart = Instantiate(ultParticle, particlePos, transform.rotation, transform);
 
         yield return new WaitForSeconds(1f);
-        // Needs an object tagged Enemy in the scene when the 1 s wait ends; the position is read
-        // from it without a null check.
+        // With no object tagged Enemy in the scene, no swords are summoned, but control still
+        // comes back below.
         GameObject boss = GameObject.FindGameObjectWithTag("Enemy");
 
-        Vector3 bossPos = boss.transform.position;
-        bossPos.y += 10f;
+        if (boss != null)
+        {
+            Vector3 bossPos = boss.transform.position;
+            bossPos.y += 10f;
 
 
-        Instantiate(smiteSword, bossPos, transform.rotation);
+            Instantiate(smiteSword, bossPos, transform.rotation);
+        }
 
         yield return new WaitForSeconds(3f);
         Destroy(ultPart);

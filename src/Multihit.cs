@@ -89,7 +89,7 @@ public class Multihit : MonoBehaviour
             hit = true;
             target = collision.gameObject;
         }
-        else
+        else if (!hit)
             target = null;
     }
 

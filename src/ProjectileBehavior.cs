@@ -69,7 +69,7 @@ public class ProjectileBehavior : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if(collision.tag.Equals("Enemy")) //enemy has been hit
+        if(collision.tag.Equals("Enemy") && !hit) //enemy has been hit, first contact only
         {
             GetComponent<PlayerAudioController>().PlayClip(0);
             hit = true;

@@ -208,15 +208,15 @@ public class RangeAttack : MonoBehaviour
         {
             QuickAttack();
         }
-        if(attacks[1])
+        else if(attacks[1]) //one attack at a time, as they share the timer and the thrown flag; the others wait
         {
             StrongAttack();
         }
-        if(attacks[2])
+        else if(attacks[2])
         {
             DOTAttack();
         }
-        if(attacks[3])
+        else if(attacks[3])
         {
             TripleThrow();
         }

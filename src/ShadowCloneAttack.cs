@@ -131,15 +131,15 @@ public class ShadowCloneAttack : MonoBehaviour {
                 }
             }
         }
-        // Every set slot runs each frame, so a quick attack and a skill can both tick in the same
-        // frame.
+        // Only the first set slot runs, as the attacks share the timer and the thrown flag; the
+        // others wait until it ends.
         if (attacks[0])
             QuickAttack();
-        if (attacks[1])
+        else if (attacks[1])
             StrongAttack();
-        if (attacks[2])
+        else if (attacks[2])
             DOTAttack();
-        if (attacks[3])
+        else if (attacks[3])
             TripleThrow();
         // Writes the slots back into the control components so a press stays latched until the
         // attack clears its own slot.
@@ -176,8 +176,7 @@ public class ShadowCloneAttack : MonoBehaviour {
     void QuickAttack() {
         char_Anim.SetBool("quickAttack", true);
         projectileCD += Time.deltaTime;
-        // projectileThrown keeps the star to one per attack, though the flag is shared with the
-        // other attacks.
+        // projectileThrown keeps the star to one per attack.
         if (!projectileThrown && projectileCD >= 0.3f) {
             audioCon.PlayClip(0);
             pH.Damage = 10;

@@ -124,15 +124,16 @@ public class ShieldAttack : MonoBehaviour {
                     ulti = GetComponent<P2KeyBoardControls>().ultiActivate;
             }
         }
-        // Releasing the shield button drops the shield; each scheme checks its own key, and only
-        // while the shield is held.
-        if (GetComponent<PlayerControls>().enabled && Input.GetKeyUp(KeyCode.Joystick1Button3) && attack2 == true)
+        // A released shield button drops the shield; each scheme checks its own key, and only
+        // while the shield is held. The key's state is read, as a physics step can miss the
+        // frame of the release.
+        if (GetComponent<PlayerControls>().enabled && !Input.GetKey(KeyCode.Joystick1Button3) && attack2 == true)
             ShieldDown();
-        else if (GetComponent<P1KeyBoardControls>().enabled && Input.GetKeyUp(KeyCode.E) && attack2 == true)
+        else if (GetComponent<P1KeyBoardControls>().enabled && !Input.GetKey(KeyCode.E) && attack2 == true)
             ShieldDown();
-        else if (GetComponent<Player2Controls>().enabled && Input.GetKeyUp(KeyCode.Joystick2Button3) && attack2 == true)
+        else if (GetComponent<Player2Controls>().enabled && !Input.GetKey(KeyCode.Joystick2Button3) && attack2 == true)
             ShieldDown();
-        else if (GetComponent<P2KeyBoardControls>().enabled && Input.GetKeyUp(KeyCode.RightShift) && attack2 == true)
+        else if (GetComponent<P2KeyBoardControls>().enabled && !Input.GetKey(KeyCode.RightShift) && attack2 == true)
             ShieldDown();
 
 

@@ -20,9 +20,9 @@ public class SoundManager : MonoBehaviour
     {
         if (SceneManager.GetActiveScene().name == "MainMenu")
         {
-            // A key that was never saved reads as 0.
-            bgmSlider.value = PlayerPrefs.GetFloat("bgmVol");
-            sfxSlider.value = PlayerPrefs.GetFloat("sfxVol");
+            // A key that was never saved (the first launch) reads as full volume.
+            bgmSlider.value = PlayerPrefs.GetFloat("bgmVol", 1f);
+            sfxSlider.value = PlayerPrefs.GetFloat("sfxVol", 1f);
         }
         else
         {

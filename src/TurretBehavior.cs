@@ -41,14 +41,13 @@ public class TurretBehavior : MonoBehaviour {
         // Boss is Dead
         if (!KnightBossPrefab.GetComponent<KnightState>().GetSet_Crystals_AreAlive && GetSet_turretIsActive) {
             GetSet_turretIsActive = false;
-            StopCoroutine(TurretFiringCycle());
+            StopAllCoroutines();
             StartCoroutine(TurretDeactivation());
         }
     }
 
     IEnumerator TurretFiringCycle() {
-        // The loop ends by itself once the crystals are no longer alive, after its current wait
-        // finishes.
+        // The loop is stopped in FixedUpdate once the crystals are no longer alive.
         while (KnightBossPrefab.GetComponent<KnightState>().GetSet_Crystals_AreAlive) {
             // Each shot waits 0.5 seconds, fires with identity rotation, plays clip 0, then waits
             // turret_FiringCD. For example, a cooldown of 1.5 gives one shot every 2 seconds.

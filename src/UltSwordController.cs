@@ -24,9 +24,10 @@ public class UltSwordController : MonoBehaviour
         // The Damaged receiver is required here, so a target without one raises an error.
         target.SendMessage("Damaged", GetComponentInParent<SmiteController>().dmg);
         GetComponentInParent<SmiteController>().swordsList.Remove(gameObject);
-        // The sprite is hidden rather than the object destroyed, so the hit sound can finish
-        // during the 0.5 s wait.
+        // The sprite and collider are hidden rather than the object destroyed, so the hit sound
+        // can finish during the 0.5 s wait.
         GetComponent<SpriteRenderer>().enabled = false;
+        GetComponent<Collider2D>().enabled = false;
         GetComponent<PlayerAudioController>().PlayClip(0);
         yield return new WaitForSeconds(0.5f);
         Destroy(gameObject);

@@ -294,10 +294,14 @@ public class KnightState : MonoBehaviour
 
     public void Chase()
     {
-        // Chase is a per-frame state, so this sound, the two coroutines and the move all run on
-        // every frame the state stays chase.
-        sound.PlayClip(0);//0 is the chase sound
-        StartCoroutine(ChaseCD());//chase cooldown
+        // Chase is a per-frame state: the move runs on every frame the state stays chase, but the
+        // sound and the two coroutines only when a chase starts, until StopChasing ends it.
+        if (!knightAnimator.GetBool("isChasing"))
+        {
+            sound.PlayClip(0);//0 is the chase sound
+            StartCoroutine(ChaseCD());//chase cooldown
+            StartCoroutine(StopChasing());
+        }
         // Clearing chaseActive stops Idle from sending the boss back to chase until ChaseCD
         // finishes.
         chaseActive = false;
@@ -306,7 +310,6 @@ public class KnightState : MonoBehaviour
         knightAnimator.SetBool("isIdle", false);
         // This throws if the target is null. Idle only enters chase with a target set.
         transform.position = Vector2.MoveTowards(transform.position, target.transform.position, moveSpeed * Time.deltaTime);
-        StartCoroutine(StopChasing());
     }
     IEnumerator ChaseCD()
     {
@@ -318,8 +321,7 @@ public class KnightState : MonoBehaviour
         yield return new WaitForSeconds(chaseDuration);
         knightAnimator.SetBool("isChasing", false);
         knightAnimator.SetBool("isIdle", true);
-        // Several StopChasing coroutines are queued, one per chase frame; each later one forces
-        // the state back to idle, even during a skill.
+        // Ends the chase this coroutine was started with, chaseDuration after it began.
         bossManager.GetSet_CurrentState = Knight_StateManager.Behavior.idle;
     }
 

@@ -28,12 +28,16 @@ public class BossTests : Match
         WalkPast(14f);
         Assert.True(State.crossed);
         Assert.NotNull(State.GetSet_target);
+        System.Collections.Generic.List<AudioClip> sounds = Knight.GetComponent<Knight_Sound>().sfx.played;
+        int before = sounds.Count;
         for (int frame = 0; frame < 50; frame++)
         {
             EngineHost.Step();
             Assert.False(State.GetSet_facingRight, "faces away from the players on its left at frame " + frame);
         }
         Assert.True(Knight.transform.position.x < 22f);
+        // The chase sound plays as a chase starts, not on every frame of it.
+        Assert.InRange(sounds.Count - before, 0, 1);
 
         GameObject p1 = Player(1);
         WalkPast(Knight.transform.position.x + 3);
@@ -55,7 +59,8 @@ public class BossTests : Match
         health.HP = 100;
         Assert.True(Until(() => GameObject.Find("Triple Stab 1(Clone)") != null, 10f) < 10f);
         EngineHost.Step();
-        Assert.Equal(60f, health.HP);
+        // The knight may have picked the other player by now (its random retarget).
+        Assert.Equal(60f, State.GetSet_target.GetComponent<PlayerHealth>().HP);
         health.Invulnerable = true;
         Assert.True(Until(() => GameObject.Find("Crystal Object(Clone)") != null, 20f) < 20f);
         Assert.True(State.GetSet_Crystals_AreAlive);

@@ -64,10 +64,22 @@ public class FighterTests : Match
         Seconds(0.5f);
         Assert.Equal(490f, Boss.HP);
         p1.GetComponent<SkillChargeController>().skillCharge = 35;
-        Tap(KeyCode.T);
+        // Player 2's star passes through the strike box on its way to the boss.
+        Put(Player(2), p1.transform.position.x - 1, p1.transform.position.y);
+        Tap(KeyCode.T, KeyCode.RightControl);
         Seconds(1.4f);
         Assert.Equal(0f, Skill(p1));
-        Assert.True(Boss.HP <= 490 - 4 * 40, "multihit strikes " + Boss.HP);
+        Assert.True(Boss.HP <= 490 - 4 * 40 - 10, "multihit strikes " + Boss.HP);
+
+        // A dash pressed during a quick attack starts after it and spends its charge once.
+        Hold(KeyCode.A, 0.1f);
+        x = p1.transform.position.x;
+        p1.GetComponent<SkillChargeController>().skillCharge = 40;
+        Tap(KeyCode.Q);
+        Tap(KeyCode.R);
+        Seconds(0.8f);
+        Assert.True(p1.transform.position.x < x - 3);
+        Assert.Equal(20f, Skill(p1));
     }
 
     [Fact]
@@ -175,7 +187,15 @@ public class FighterTests : Match
         Seconds(0.36f);
         EngineHost.Release(KeyCode.Q);
         Assert.Equal(2, Count("Throwing Star(Clone)"));
-        Seconds(17f);
+
+        // Quick and strong attack pressed together: each of the two throws a star, then one bomb.
+        Seconds(0.5f);
+        p1.GetComponent<SkillChargeController>().skillCharge = 50;
+        Tap(KeyCode.Q, KeyCode.E);
+        Seconds(1f);
+        Assert.Equal(2, Count("Bomb(Clone)"));
+        Assert.Equal(25f, Skill(p1));
+        Seconds(14f);
         Assert.True(clone == null);
         Assert.False(p1.GetComponent<UltController>().ultActive);
     }
@@ -208,6 +228,21 @@ public class FighterTests : Match
         Seconds(0.1f);
         Assert.False(health.Invulnerable);
         Seconds(0.5f);
+
+        // Frames faster than the physics steps (half time scale): a release between steps still drops it.
+        for (int frames = 0; frames < 2; frames++)
+        {
+            EngineHost.Press(KeyCode.E);
+            Seconds(0.2f);
+            Assert.True(health.Invulnerable);
+            Time.timeScale = 0.5f;
+            EngineHost.Step(frames);
+            EngineHost.Release(KeyCode.E);
+            Seconds(0.2f);
+            Time.timeScale = 1;
+            Assert.False(health.Invulnerable);
+            Seconds(0.5f);
+        }
 
         p1.GetComponent<SkillChargeController>().skillCharge = 5;
         EngineHost.Press(KeyCode.E);

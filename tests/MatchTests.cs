@@ -111,6 +111,8 @@ public class MatchTests : Match
         Assert.True(bar.fillAmount > 0);
         Seconds(0.1f);
         Assert.Equal(Scenes.Nexus, Scene);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(AudioListener.pause);
     }
 
     [Fact]

@@ -54,10 +54,14 @@ public class MenuTests : Game
     [Fact]
     public void VolumeSlidersDriveTheMenuSourcesAreSavedAndReadElsewhere()
     {
-        PlayerPrefs.SetFloat("bgmVol", 0.5f);
-        PlayerPrefs.SetFloat("sfxVol", 0.25f);
         Load(Scenes.MainMenu);
         SoundManager sound = GameObject.Find("Sound Manager").GetComponent<SoundManager>();
+        Assert.Equal(1f, sound.bgm.volume);
+        Assert.Equal(1f, sound.sfxSlider.value);
+        sound.bgmSlider.value = 0.5f;
+        EngineHost.Step();
+        Load(Scenes.MainMenu);
+        sound = GameObject.Find("Sound Manager").GetComponent<SoundManager>();
         Assert.Equal(0.5f, sound.bgmSlider.value);
         sound.bgmSlider.value = 0.8f;
         sound.sfxSlider.value = 0.6f;
@@ -102,6 +106,22 @@ public class MenuTests : Game
         Assert.Equal(X("Ninja"), X("Player 2 Selector"));
         Tap(KeyCode.A);
         Assert.Equal(X("Swordswoman"), X("Player 1 Selector"));
+
+        // A held stick steps once, even when the other cursor then leaves room for another step.
+        PlayerPrefs.SetString("player 1 controls", "Controller");
+        Load(Scenes.CharSelect);
+        Tap(KeyCode.RightArrow);
+        EngineHost.SetAxis("Horizontal1", 1);
+        EngineHost.Step(3);
+        Assert.Equal(X("Swordswoman"), X("Player 1 Selector"));
+        Tap(KeyCode.LeftArrow);
+        EngineHost.Step(3);
+        Assert.Equal(X("Swordswoman"), X("Player 1 Selector"));
+        EngineHost.SetAxis("Horizontal1", 0);
+        EngineHost.Step();
+        EngineHost.SetAxis("Horizontal1", 1);
+        EngineHost.Step();
+        Assert.Equal(X("Shieldman"), X("Player 1 Selector"));
     }
 
     [Fact]

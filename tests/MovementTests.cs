@@ -57,6 +57,8 @@ public class MovementTests : Match
         Assert.Equal(holdPoint.position, p2.transform.position);
         EngineHost.Release(Scenes.GrabKey);
         Seconds(0.1f);
+        Hold(KeyCode.D, 0.3f);
+        Assert.Equal(holdPoint.position, p2.transform.position);
         Tap(Scenes.GrabKey);
         Rigidbody2D thrown = p2.GetComponent<Rigidbody2D>();
         Assert.True(thrown.velocity.x > 0 && thrown.velocity.y > 0);
