@@ -139,7 +139,7 @@ public class DoubleButton_Switch : MonoBehaviour
         for (int i = 0; i < points.Length; i++)
         {
             // Each item is parented to its spawn point.
-            GameObject obj = Instantiate(item, points[i]);
+            Instantiate(item, points[i]);
         }
     
     }

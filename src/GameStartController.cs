@@ -168,7 +168,7 @@ public class GameStartController : MonoBehaviour
         // Past zero lives the loop does nothing, so extra calls leave all icons dimmed.
         for (int i = 0; i < lives; i++)
         {
-            lifeIcons[i].transform.rotation = Quaternion.Euler(0, 0, 0);
+            lifeIcons[i].transform.rotation = Quaternion.identity;
             Color32 changeColor = lifeIcons[i].GetComponent<Image>().color;
             changeColor.a = 255;
             lifeIcons[i].GetComponent<Image>().color = changeColor;

@@ -48,7 +48,7 @@ public class MeleeAttack : MonoBehaviour
         
         // Rotating by zero leaves the box as it is, so the default rotation is simply the one set
         // in the scene.
-        attackBox.Rotate(new Vector3(0, 0, 0));
+        attackBox.Rotate(Vector3.zero);
         defaultAttackRot = attackBox.rotation;
         defaultAttackPos = attackBox.localPosition;
 

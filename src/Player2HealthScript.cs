@@ -16,8 +16,7 @@ public class Player2HealthScript : MonoBehaviour
         {
             // MaxValue 200 and value 50 give 0.25. MaxValue must be set first, because 0 makes the
             // float division yield infinity or NaN instead of throwing.
-            float fillAmount = Map(value, 0, MaxValue, 0, 1);
-            this.fillAmount = fillAmount;
+            fillAmount = Map(value, 0, MaxValue, 0, 1);
         }
     }
     [SerializeField] private float fillAmount;

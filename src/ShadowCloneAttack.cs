@@ -211,7 +211,7 @@ public class ShadowCloneAttack : MonoBehaviour {
             Vector2 temp = new Vector2(300, 300);
             if (!pM.facingRight)
                 temp.x = -300;
-            GameObject temp2 = Instantiate(bomb, bombSpawner.position, bombSpawner.rotation) as GameObject;
+            GameObject temp2 = Instantiate(bomb, bombSpawner.position, bombSpawner.rotation);
             temp2.GetComponent<Rigidbody2D>().AddForce(temp);
             projectileThrown = true;
         }
@@ -263,11 +263,11 @@ public class ShadowCloneAttack : MonoBehaviour {
         pH.Damage = 15;
         if (!projectileThrown && timer >= 0.2f) {
             StartCoroutine(TripleThrowSound());
-            var temp = Instantiate(throwingStar, projectileSpawner.position, projectileSpawner.rotation) as GameObject;
+            var temp = Instantiate(throwingStar, projectileSpawner.position, projectileSpawner.rotation);
             temp.transform.Rotate(0, 0, 5.0f);
             Instantiate(throwingStar, projectileSpawner.position, projectileSpawner.rotation);
             audioCon.PlayClip(0);
-            var temp2 = Instantiate(throwingStar, projectileSpawner.position, projectileSpawner.rotation) as GameObject;
+            var temp2 = Instantiate(throwingStar, projectileSpawner.position, projectileSpawner.rotation);
             temp2.transform.Rotate(0, 0, -5.0f);
             audioCon.PlayClip(0);
             projectileThrown = true;

@@ -331,7 +331,7 @@ public class ShieldAttack : MonoBehaviour {
             skill1 = false;
             aC.PlayClip(2);
             char_Anim.SetBool("shieldBlast", false);
-            GameObject temp = Instantiate(shieldBlast, shieldBlastOrigin.position, shieldBlastOrigin.rotation) as GameObject;
+            GameObject temp = Instantiate(shieldBlast, shieldBlastOrigin.position, shieldBlastOrigin.rotation);
             Destroy(temp, 0.2f);
             pM.UnlockMovement();
             isAttacking = false;
@@ -366,7 +366,7 @@ public class ShieldAttack : MonoBehaviour {
         var temp = GameObject.FindGameObjectsWithTag("Player");
         foreach (var a in temp)
         {
-            var temp2 = Instantiate(personalBubble, a.transform.position, a.transform.rotation, a.transform) as GameObject;
+            var temp2 = Instantiate(personalBubble, a.transform.position, a.transform.rotation, a.transform);
             bubbles.Add(temp2);
         }
         char_Anim.SetBool("ult", false);

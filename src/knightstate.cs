@@ -415,7 +415,7 @@ public class KnightState : MonoBehaviour
 
     void SpawnCrystals()
     {
-        GameObject clones = Instantiate(crystal_Prefab, crystal_SpawnPoint.position, crystal_Prefab.transform.rotation);
+        Instantiate(crystal_Prefab, crystal_SpawnPoint.position, crystal_Prefab.transform.rotation);
     }
 
     public void DespawnCrystals()
