@@ -9,12 +9,12 @@ public class CrystalBehavior : MonoBehaviour {
     private GameObject KnightBoss;
     private bool soundIsPlaying;
     [SerializeField] private AudioClip crystalHit_sound;
-    private AudioSource audioo;
+    private AudioSource audioSource;
     // Start is called before the first frame update
     void Start() {
         soundIsPlaying = false;
-        audioo = gameObject.GetComponent<AudioSource>();
-        audioo.volume = PlayerPrefs.GetFloat("sfxVol");
+        audioSource = gameObject.GetComponent<AudioSource>();
+        audioSource.volume = PlayerPrefs.GetFloat("sfxVol");
         KnightBoss = GameObject.FindGameObjectWithTag("Boss");
     }
 
@@ -26,8 +26,8 @@ public class CrystalBehavior : MonoBehaviour {
             // restarting every frame.
             if (!soundIsPlaying) {
                 soundIsPlaying = true;
-                audioo.clip = crystalHit_sound;
-                audioo.Play();
+                audioSource.clip = crystalHit_sound;
+                audioSource.Play();
             }
             Destroy(gameObject, 1f);
         }

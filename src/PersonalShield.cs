@@ -17,12 +17,12 @@ public class PersonalShield : MonoBehaviour {
         // bubble is discarded.
         originalSkillCharge = skillCon.skillCharge;
         // uC ends up as the UltController of the first tagged player that has a ShieldAttack.
-        var arr = GameObject.FindGameObjectsWithTag("Player");
-        foreach (GameObject a in arr)
+        var players = GameObject.FindGameObjectsWithTag("Player");
+        foreach (GameObject player in players)
         {
-            if (a.GetComponent<ShieldAttack>() != null)
+            if (player.GetComponent<ShieldAttack>() != null)
             {
-                uC = a.GetComponent<UltController>();
+                uC = player.GetComponent<UltController>();
                 break;
             }
         }

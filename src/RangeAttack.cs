@@ -356,13 +356,13 @@ public class RangeAttack : MonoBehaviour
         if(!projectileThrown && timer >= 0.2f)
         {
             StartCoroutine(TripleThrowSound());
-            GameObject a = Instantiate(throwingStar, projectileSpawner.position, projectileSpawner.rotation);
-            a.transform.Rotate(0f, 0f, 5f);
+            GameObject starUp = Instantiate(throwingStar, projectileSpawner.position, projectileSpawner.rotation);
+            starUp.transform.Rotate(0f, 0f, 5f);
             Instantiate(throwingStar, projectileSpawner.position, projectileSpawner.rotation);
             // These two immediate clips stack on top of TripleThrowSound's three clips.
             audioCon.PlayClip(0);
-            GameObject b = Instantiate(throwingStar, projectileSpawner.position, projectileSpawner.rotation);
-            b.transform.Rotate(0f, 0f, -5f);
+            GameObject starDown = Instantiate(throwingStar, projectileSpawner.position, projectileSpawner.rotation);
+            starDown.transform.Rotate(0f, 0f, -5f);
             audioCon.PlayClip(0);
             projectileThrown = true;
             skillCon.UseSkill(35);

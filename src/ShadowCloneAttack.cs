@@ -208,11 +208,11 @@ public class ShadowCloneAttack : MonoBehaviour {
             skillCon.UseSkill(25);
             pH.Damage = 30;
             // Launch force of 300 up and 300 forward, with x mirrored when facing left.
-            Vector2 temp = new Vector2(300, 300);
+            Vector2 force = new Vector2(300, 300);
             if (!pM.facingRight)
-                temp.x = -300;
-            GameObject temp2 = Instantiate(bomb, bombSpawner.position, bombSpawner.rotation);
-            temp2.GetComponent<Rigidbody2D>().AddForce(temp);
+                force.x = -300;
+            GameObject grenade = Instantiate(bomb, bombSpawner.position, bombSpawner.rotation);
+            grenade.GetComponent<Rigidbody2D>().AddForce(force);
             projectileThrown = true;
         }
 
@@ -263,12 +263,12 @@ public class ShadowCloneAttack : MonoBehaviour {
         pH.Damage = 15;
         if (!projectileThrown && timer >= 0.2f) {
             StartCoroutine(TripleThrowSound());
-            var temp = Instantiate(throwingStar, projectileSpawner.position, projectileSpawner.rotation);
-            temp.transform.Rotate(0, 0, 5.0f);
+            var starUp = Instantiate(throwingStar, projectileSpawner.position, projectileSpawner.rotation);
+            starUp.transform.Rotate(0, 0, 5.0f);
             Instantiate(throwingStar, projectileSpawner.position, projectileSpawner.rotation);
             audioCon.PlayClip(0);
-            var temp2 = Instantiate(throwingStar, projectileSpawner.position, projectileSpawner.rotation);
-            temp2.transform.Rotate(0, 0, -5.0f);
+            var starDown = Instantiate(throwingStar, projectileSpawner.position, projectileSpawner.rotation);
+            starDown.transform.Rotate(0, 0, -5.0f);
             audioCon.PlayClip(0);
             projectileThrown = true;
             skillCon.UseSkill(35);
@@ -291,16 +291,16 @@ public class ShadowCloneAttack : MonoBehaviour {
     /// </summary>
     void SyncAnim()
     {
-        Animator temp = parentObject.GetComponent<Animator>();
-        char_Anim.SetBool("isRunning", temp.GetBool("isRunning"));
-        char_Anim.SetBool("jumping", temp.GetBool("jumping"));
-        char_Anim.SetBool("falling", temp.GetBool("falling"));
-        char_Anim.SetBool("quickAttack", temp.GetBool("quickAttack"));
-        char_Anim.SetBool("strongAttack", temp.GetBool("strongAttack"));
-        char_Anim.SetBool("poisonAttack", temp.GetBool("poisonAttack"));
-        char_Anim.SetBool("rollback", temp.GetBool("rollback"));
-        char_Anim.SetBool("isDead", temp.GetBool("isDead"));
-        char_Anim.SetBool("hit", temp.GetBool("hit"));
+        Animator parentAnim = parentObject.GetComponent<Animator>();
+        char_Anim.SetBool("isRunning", parentAnim.GetBool("isRunning"));
+        char_Anim.SetBool("jumping", parentAnim.GetBool("jumping"));
+        char_Anim.SetBool("falling", parentAnim.GetBool("falling"));
+        char_Anim.SetBool("quickAttack", parentAnim.GetBool("quickAttack"));
+        char_Anim.SetBool("strongAttack", parentAnim.GetBool("strongAttack"));
+        char_Anim.SetBool("poisonAttack", parentAnim.GetBool("poisonAttack"));
+        char_Anim.SetBool("rollback", parentAnim.GetBool("rollback"));
+        char_Anim.SetBool("isDead", parentAnim.GetBool("isDead"));
+        char_Anim.SetBool("hit", parentAnim.GetBool("hit"));
     }
 
     IEnumerator Flash()

@@ -331,8 +331,8 @@ public class ShieldAttack : MonoBehaviour {
             skill1 = false;
             aC.PlayClip(2);
             char_Anim.SetBool("shieldBlast", false);
-            GameObject temp = Instantiate(shieldBlast, shieldBlastOrigin.position, shieldBlastOrigin.rotation);
-            Destroy(temp, 0.2f);
+            GameObject blast = Instantiate(shieldBlast, shieldBlastOrigin.position, shieldBlastOrigin.rotation);
+            Destroy(blast, 0.2f);
             pM.UnlockMovement();
             isAttacking = false;
             timer = 0;
@@ -363,11 +363,11 @@ public class ShieldAttack : MonoBehaviour {
     public void CastUlt()
     {
         ulting = false;
-        var temp = GameObject.FindGameObjectsWithTag("Player");
-        foreach (var a in temp)
+        var players = GameObject.FindGameObjectsWithTag("Player");
+        foreach (var player in players)
         {
-            var temp2 = Instantiate(personalBubble, a.transform.position, a.transform.rotation, a.transform);
-            bubbles.Add(temp2);
+            var bubble = Instantiate(personalBubble, player.transform.position, player.transform.rotation, player.transform);
+            bubbles.Add(bubble);
         }
         char_Anim.SetBool("ult", false);
         pM.UnlockAttacks();

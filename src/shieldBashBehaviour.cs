@@ -16,12 +16,12 @@ public class shieldBashBehaviour : MonoBehaviour {
 
         // Owner is the first tagged player with ShieldAttack; with none, the next lines throw
         // because playerObject is null.
-        var temp = GameObject.FindGameObjectsWithTag("Player");
-        foreach (var a in temp)
+        var players = GameObject.FindGameObjectsWithTag("Player");
+        foreach (var player in players)
         {
-            if (a.GetComponent<ShieldAttack>() != null)
+            if (player.GetComponent<ShieldAttack>() != null)
             {
-                playerObject = a;
+                playerObject = player;
                 break;
             }
         }

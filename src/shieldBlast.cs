@@ -13,14 +13,14 @@ public class shieldBlast : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // No break, so the last tagged player with ShieldAttack wins.
-        var arr = GameObject.FindGameObjectsWithTag("Player");
-        foreach (var a in arr)
+        var players = GameObject.FindGameObjectsWithTag("Player");
+        foreach (var player in players)
         {
-            if(a.GetComponent<ShieldAttack>() != null)
+            if(player.GetComponent<ShieldAttack>() != null)
             {
-                pH = a.GetComponent<PlayerHealth>();
-                pM = a.GetComponent<PlayerMovement>();
-                uC = a.GetComponent<UltController>();
+                pH = player.GetComponent<PlayerHealth>();
+                pM = player.GetComponent<PlayerMovement>();
+                uC = player.GetComponent<UltController>();
             }
         }
         targets = new List<GameObject>();
@@ -32,18 +32,18 @@ public class shieldBlast : MonoBehaviour {
         {
             if(transform.localScale.x < 0f)
             {
-                Vector2 temp = transform.localScale;
-                temp.x *= -1;
-                transform.localScale = temp;
+                Vector2 scale = transform.localScale;
+                scale.x *= -1;
+                transform.localScale = scale;
             }
         }
         else if(!pM.facingRight)
         {
             if (transform.localScale.x > 0f)
             {
-                Vector2 temp = transform.localScale;
-                temp.x *= -1;
-                transform.localScale = temp;
+                Vector2 scale = transform.localScale;
+                scale.x *= -1;
+                transform.localScale = scale;
             }
         }
 	}
@@ -64,7 +64,7 @@ public class shieldBlast : MonoBehaviour {
             }
             // Adding an enemy ends the loop with break, so the list is never changed while it is
             // being iterated.
-            foreach (var a in targets)
+            foreach (var target in targets)
             {
                 if (!targets.Contains(collision.gameObject))
                 {
