@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class Knight_Health : HealthController
 {
-    private static bool isDying = false;//To make sure that we can only die once. Set to static so that it only needs one tracker.
+    private static bool canDie = false;//To make sure that we can only die once. Set to static so that it only needs one tracker.
 
     public float knightHP;
     private float hpTrigger;
@@ -21,9 +21,9 @@ public class Knight_Health : HealthController
     void Start()
     {
         sprite = GetComponent<SpriteRenderer>();
-        // The static flag is set to true here so a reloaded scene can die again; despite its name,
-        // true means death has not yet been handled.
-        isDying = true;
+        // The static flag is set to true here so a reloaded scene can die again; true means death
+        // has not yet been handled.
+        canDie = true;
         IsAlive = true;
         HP = knightHP;
         boss2Animator = GetComponent<Animator>();
@@ -36,9 +36,9 @@ public class Knight_Health : HealthController
             IsAlive = false;
         }
 
-        if (IsAlive == false && isDying == true)
+        if (IsAlive == false && canDie == true)
         {
-            isDying = false;
+            canDie = false;
             // The state goes back to idle and KnightState is disabled so the boss stops choosing
             // actions during the death animation.
             bossManager.GetSet_CurrentState = Knight_StateManager.Behavior.idle;

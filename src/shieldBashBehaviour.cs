@@ -60,7 +60,7 @@ public class shieldBashBehaviour : MonoBehaviour {
             skillCon.ChargeSkill(pH.Damage);
             if (!uC.ultActive)
             {
-                // Integer division: the bash's 20 damage gives 2 ult charge.
+                // The bash's 20 damage gives 2 ult charge.
                 uC.ChargeUlt(pH.Damage / 10);
             }
             Destroy(gameObject);
